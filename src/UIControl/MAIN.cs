@@ -546,6 +546,7 @@ namespace CALLAVIO.Forms.COM
                 {
                     clsVal.set.IPAddress = "203.0.113.20";
                 }
+                if (Environment.GetEnvironmentVariable("LMS_PDA_SERVER") != null) clsVal.set.IPAddress = Environment.GetEnvironmentVariable("LMS_PDA_SERVER");
 
                 CALLAVIO.Class.Encryption helper1 = new Encryption();
 
@@ -615,9 +616,9 @@ namespace CALLAVIO.Forms.COM
         {
             try
             {
-                string sPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+                string sPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath);
                 clsVal.sPath = sPath;
-                msConfigPath = clsVal.sPath + @"\Config.cnf";
+                msConfigPath = Path.Combine(clsVal.sPath, "Config.cnf");
 
                 InitDevice(); // 디바이스 기기 체크
                 WCFSet();
@@ -1000,10 +1001,11 @@ namespace CALLAVIO.Forms.COM
                 {
                     lsServer = "http://203.0.113.20:7056/PDA_SETUP/";
                 }
+                if (Environment.GetEnvironmentVariable("LMS_PDA_SERVER") != null) lsServer = "http://" + Environment.GetEnvironmentVariable("LMS_PDA_SERVER") + ":7056/PDA_SETUP/";
 
                 lsLocalVer = ((System.Windows.Forms.Label)lblVersion).Text;
                 lsSvrXml = "\\PDA_Version.xml";
-                lsRunExePath = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase) + "\\UPDATE.exe";
+                lsRunExePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath), "UPDATE.exe");
 
                 if (ChkUpdateVer(lsLocalVer, lsServer, lsSvrXml))
                 {

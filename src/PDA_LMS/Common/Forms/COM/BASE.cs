@@ -835,8 +835,8 @@ namespace CALLAVIO.Forms.COM
             {
                 string sPath = "";
 
-                if (aiType == 0) sPath = "\\Sound\\ok.wav"; else sPath = "\\Sound\\err.wav";
-                int nFlag = PlaySound(clsVal.sPath+ sPath, 0, (int)SND.SND_ASYNC | (int)SND.SND_FILENAME);
+                if (aiType == 0) sPath = Path.Combine("Sound", "ok.wav"); else sPath = Path.Combine("Sound", "err.wav");
+                int nFlag = PlaySound(Path.Combine(clsVal.sPath, sPath), 0, (int)SND.SND_ASYNC | (int)SND.SND_FILENAME);
             }
             catch (System.Exception ex)
             {
