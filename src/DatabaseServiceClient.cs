@@ -153,7 +153,7 @@ namespace ELVIVEX.SmartDevice.WCFClient
                     CALLAVIO.DatabaseService.ReturnDataStructure result = client.ExecuteQueryReturnDataSet(m_sql.ToString());
                     output.ReturnInt = result.ReturnInt;
                     output.ReturnString = result.ReturnString;
-                    output.ReturnDataSet = null;
+                    output.ReturnDataSet = result.ReturnDataSet;
                 }
                 else
                 {

@@ -50,12 +50,12 @@ namespace CALLAVIO.Forms.COM
 
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
             public string StandardName;
-            public DateTime StandardDate;
+            public SYSTEMTIME StandardDate;
             public int StandardBias;
 
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 32)]
             public string DaylightName;
-            public DateTime DaylightDate;
+            public SYSTEMTIME DaylightDate;
             public int DaylightBias;
         }
 
