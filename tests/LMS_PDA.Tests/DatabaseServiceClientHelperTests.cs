@@ -1,0 +1,46 @@
+using ELVIVEX.SmartDevice.WCFClient;
+using Xunit;
+
+namespace LMS_PDA.Tests
+{
+    public class DatabaseServiceClientHelperTests
+    {
+        [Fact]
+        public void ExecuteProc_OverHttpAndSocket()
+        {
+            DatabaseServiceClientHelper http = App.Helper();
+            http.SpParam.Add("A_BARCODE", "PL000123");
+            ReturnDataStructure result = http.ExecuteProc("PKGPDA_COMM.GET_BARCODETYPE", 1);
+            Assert.Equal(0, result.ReturnInt);
+            Assert.Equal("PALLET", result.ReturnString);
+
+            DatabaseServiceClientHelper socket = App.Helper(ProtocolKind.Socket);
+            socket.SocketParam.Add("SN000123");
+            result = socket.ExecuteProc("PKGPDA_COMM.GET_BARCODETYPE", 1);
+            Assert.Equal(0, result.ReturnInt);
+            Assert.Equal("SERIAL", result.ReturnString);
+        }
+
+        [Fact]
+        public void ExecuteProc_WrongServicePassword_IsRefused()
+        {
+            DatabaseServiceClientHelper helper = App.Helper(ProtocolKind.Http, "wrong");
+            ReturnDataStructure result = helper.ExecuteProc("PKGPDA_COMM.GET_INIT", 1);
+            Assert.Equal(-1, result.ReturnInt);
+            Assert.Equal("Using the service authentication failure.", result.ReturnString);
+            Assert.Null(result.ReturnDataSet);
+        }
+
+        [Fact]
+        public void ExecuteProcNoReturnDataSet_AndQueries()
+        {
+            DatabaseServiceClientHelper helper = App.Helper();
+            ReturnDataStructure result = helper.ExecuteProcNoReturnDataSet("PKGPDA_COMM.GET_INIT", 1);
+            Assert.Equal(0, result.ReturnInt);
+            Assert.Null(result.ReturnDataSet);
+
+            Assert.Equal(1, App.Exec("UPDATE LMS.USERS SET EHR_NM = 'Viewer Lee' WHERE USER_ID = 'viewer' AND EHR_NM <> 'x'"));
+            Assert.Equal("Viewer Lee", App.Sql("SELECT EHR_NM FROM LMS.USERS WHERE USER_ID = 'viewer'").Rows[0]["EHR_NM"]);
+        }
+    }
+}
