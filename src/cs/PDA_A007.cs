@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using CALLAVIO.Class;
-using ELVIVEX.SmartDevice.FormFunctions;
 using ELVIVEX.SmartDevice.WCFClient;
 using System.Data;
 

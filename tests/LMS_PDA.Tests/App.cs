@@ -1,7 +1,14 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
 using System.Windows.Forms;
+using CALLAVIO.Class;
 using CALLAVIO.Forms.COM;
 using ELVIVEX.SmartDevice.WCFClient;
+using Xunit;
 
 namespace LMS_PDA.Tests
 {
@@ -10,6 +17,15 @@ namespace LMS_PDA.Tests
     /// </summary>
     static class App
     {
+        /// <summary>The stand-in's database is loaded afresh once per test run, so the seed rows are as lms.sql has them.</summary>
+        static App()
+        {
+            string sql = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../stubs/DatabaseService/lms.sql");
+            Process mysql = Process.Start(new ProcessStartInfo("bash", "-c \"mysql -u root < '" + sql + "'\"") { UseShellExecute = false });
+            mysql.WaitForExit();
+            Assert.Equal(0, mysql.ExitCode);
+        }
+
         public static MAIN Start(out List<string> boxes)
         {
             MAIN main = new MAIN();
@@ -43,6 +59,79 @@ namespace LMS_PDA.Tests
             return null;
         }
 
+        /// <summary>
+        /// Presses the screen's menu button (MAIN.btn_Click opens it with ShowDialog), runs the body in the open
+        /// screen, then closes it.
+        /// </summary>
+        public static void InScreen(MAIN main, string formCd, Action<BASE> body)
+        {
+            Exception error = null;
+            bool ran = false;
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += delegate
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    if (f.GetType().Name != formCd || !f.Visible) continue;
+                    timer.Stop();
+                    ran = true;
+                    try { body((BASE)f); }
+                    catch (Exception ex) { error = ex; }
+                    finally { f.Close(); }
+                    break;
+                }
+            };
+            timer.Start();
+            MenuButton(main, formCd).PerformClick();
+            timer.Stop();
+            timer.Dispose();
+            if (error != null) throw new Exception(error.Message, error);
+            Assert.True(ran, formCd + " did not open");
+        }
+
+        /// <summary>Types the text into the box and presses Enter.</summary>
+        public static List<string> Enter(Form form, string textBox, string text, params string[] answers)
+        {
+            TextBox box = Ui.Get<TextBox>(form, textBox);
+            box.Text = text;
+            return Ui.Boxes(() => typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(box, new object[] { new KeyEventArgs(Keys.Enter) }), answers);
+        }
+
+        /// <summary>A scan, raised off the UI thread as the scanner raises it; returns the boxes shown.</summary>
+        public static List<string> Scan(string data, params string[] answers)
+        {
+            return Ui.Boxes(() =>
+            {
+                Thread reader = new Thread(() => clsVal.cScan.OnScanRead(null, new ImagerNet.ImagerDataArgs(data)));
+                reader.Start();
+                while (reader.IsAlive) { Application.DoEvents(); Thread.Sleep(10); }
+            }, answers);
+        }
+
+        public static List<string> Click(Form form, string button, params string[] answers)
+        {
+            return Ui.Boxes(() => Ui.Get<Button>(form, button).PerformClick(), answers);
+        }
+
+        public static DataTable Grid(Form form, string grid)
+        {
+            return (DataTable)Ui.Get<DataGrid>(form, grid).DataSource;
+        }
+
+        public static DataTable List(Form form, string ucBcdList = "ucBcdList")
+        {
+            return Ui.Get<CALLAVIO.UserControls.ucBcdList>(form, ucBcdList).BcdList;
+        }
+
+        /// <summary>Selects the row of the grid whose column holds the value, as a tap on it does.</summary>
+        public static void Select(DataGrid grid, string column, string value)
+        {
+            DataTable table = (DataTable)grid.DataSource;
+            for (int i = 0; i < table.Rows.Count; i++)
+                if (Convert.ToString(table.Rows[i][column]) == value) grid.CurrentRowIndex = i;
+        }
+
         public static DatabaseServiceClientHelper Helper(ProtocolKind protocol = ProtocolKind.Http, string password = "<PASSWORD>")
         {
             DatabaseServiceClientHelper helper = new DatabaseServiceClientHelper();
@@ -59,6 +148,12 @@ namespace LMS_PDA.Tests
             DatabaseServiceClientHelper helper = Helper();
             helper.Sql.Append(sql);
             return helper.ExecuteQueryReturnDataSet().ReturnDataSet.Tables[0];
+        }
+
+        public static string Value(string sql)
+        {
+            DataTable table = Sql(sql);
+            return table.Rows.Count == 0 ? null : Convert.ToString(table.Rows[0][0]);
         }
 
         public static int Exec(string sql)

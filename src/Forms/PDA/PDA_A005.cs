@@ -118,7 +118,7 @@ namespace CALLAVIO.Forms.PDA
                 msDnNo = "";
                 txtOrder.Text = "";
                 lblInfo.Text = "";
-                SetDataGrid(this, ref dgDN_list, null);
+                SetDataGrid(this, ref dgDN_list, null, null);
                 cboTruck.DataSource = null;
                 SetComboBox(this, cboTruck, "PKGPDA_SHIP.GET_END_TRANVEHI", new string[] { "A_PLANT" }, new string[] { clsVal.sPlant });
             }
@@ -289,7 +289,7 @@ namespace CALLAVIO.Forms.PDA
             try
             {
                 lblInfo.Text = "";
-                SetDataGrid(this, ref dgDN_list, null);
+                SetDataGrid(this, ref dgDN_list, null, null);
                 if ((cboTruck.SelectedValue + "") == "")
                 {
                     ShowMessage(-1, "SYS_SHIP_0001");

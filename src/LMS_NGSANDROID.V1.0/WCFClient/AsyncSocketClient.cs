@@ -198,8 +198,9 @@ namespace ELVIVEX.SmartDevice.WCFClient
 				state.workSocket = client;
 
 				// Begin receiving the data from the remote device.
+				receiveDone.Reset();
 				IAsyncResult iar = client.BeginReceive( state.buffer, 0, 1024, 0, new AsyncCallback(ReceiveCallback), state);
-				iar.AsyncWaitHandle.WaitOne();
+				receiveDone.WaitOne(10000, false);
 			} 
 			catch(Exception ex) 
 			{
@@ -238,6 +239,7 @@ namespace ELVIVEX.SmartDevice.WCFClient
 						CommunicationStatusEventArgs e = new CommunicationStatusEventArgs(CommunicationStatusTypeEnum.Success, CommunicationWorkTypeEnum.Receive, "Receive complete.");
 						OnCommunicationStatusChange(e);
 						mResponse = state.sb.ToString();
+						receiveDone.Set();
 					}
 					else //Request(데이터 수신)
 						client.BeginReceive(state.buffer, 0, 1024, 0, new AsyncCallback(ReceiveCallback), state);
@@ -251,6 +253,7 @@ namespace ELVIVEX.SmartDevice.WCFClient
 						CommunicationStatusEventArgs e = new CommunicationStatusEventArgs(CommunicationStatusTypeEnum.Success, CommunicationWorkTypeEnum.Receive, "Receive complete.");
 						OnCommunicationStatusChange(e);
 						mResponse = state.sb.ToString();
+						receiveDone.Set();
 					}
 					else //Request(데이터 수신)
 						client.BeginReceive(state.buffer, 0, 1024, 0, new AsyncCallback(ReceiveCallback), state);
@@ -261,6 +264,7 @@ namespace ELVIVEX.SmartDevice.WCFClient
 			{
 				CommunicationStatusEventArgs e = new CommunicationStatusEventArgs(CommunicationStatusTypeEnum.Error, CommunicationWorkTypeEnum.Receive, ex.ToString());
 				OnCommunicationStatusChange(e);
+				receiveDone.Set();
 			}
 		}
 		#endregion

@@ -5,14 +5,11 @@ using System.Windows.Forms;
 using System.Data;
 
 using CALLAVIO.Class;
-using CALLAVIO.Class.Util.Control;
 using CALLAVIO.Forms.COM;
 using CALLAVIO.UserControls;
 
 using ELVIVEX.SmartDevice.WCFClient;
-using ELVIVEX.SmartDevice.Utils;
 using ELVIVEX.SmartDevice.Service.Common.MSGCONST;
-using ELVIVEX.SmartDevice.Utils.String;
 
 namespace CALLAVIO.Forms.PDA
 {
