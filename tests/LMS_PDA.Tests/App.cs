@@ -82,7 +82,9 @@ namespace LMS_PDA.Tests
                 }
             };
             timer.Start();
-            MenuButton(main, formCd).PerformClick();
+            Button button = MenuButton(main, formCd);
+            Ui.Get<TabControl>(main, "tabMenu").SelectedTab = (TabPage)button.Parent;
+            button.PerformClick();
             timer.Stop();
             timer.Dispose();
             if (error != null) throw new Exception(error.Message, error);
@@ -90,7 +92,7 @@ namespace LMS_PDA.Tests
         }
 
         /// <summary>Types the text into the box and presses Enter.</summary>
-        public static List<string> Enter(Form form, string textBox, string text, params string[] answers)
+        public static List<string> Enter(Control form, string textBox, string text, params string[] answers)
         {
             TextBox box = Ui.Get<TextBox>(form, textBox);
             box.Text = text;
@@ -112,6 +114,13 @@ namespace LMS_PDA.Tests
         public static List<string> Click(Form form, string button, params string[] answers)
         {
             return Ui.Boxes(() => Ui.Get<Button>(form, button).PerformClick(), answers);
+        }
+
+        /// <summary>Ticks or unticks the check box as a tap on it does.</summary>
+        public static void Tick(Form form, string checkBox)
+        {
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(Ui.Get<CheckBox>(form, checkBox), new object[] { EventArgs.Empty });
         }
 
         public static DataTable Grid(Form form, string grid)

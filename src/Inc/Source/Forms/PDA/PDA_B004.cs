@@ -3,7 +3,6 @@ using System.Web;
 using System.Windows.Forms;
 using CALLAVIO.Forms.COM;
 using CALLAVIO.Class;
-using LMS_PDA;
 
 
 namespace CALLAVIO.Forms.PDA
