@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
-using ELVIVEX.Utils;
 using CALLAVIO.Class;
 using CALLAVIO.UserControls;
 

@@ -7,7 +7,6 @@ using System.Net.Sockets;
 
 using CALLAVIO.Class;
 using CALLAVIO.UserControls;
-using Imager;
 
 namespace CALLAVIO.Forms.PDA
 {
