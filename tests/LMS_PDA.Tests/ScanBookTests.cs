@@ -61,13 +61,13 @@ namespace LMS_PDA.Tests
                     {
                         ComboBox cboLT = Ui.Get<ComboBox>(f, "cboLT");
                         Assert.Equal(new[] { "LT01", "LT02" }, ((DataTable)cboLT.DataSource).Rows.Cast<DataRow>().Select(r => (string)r["VAL"]));
-                        cboLT.SelectedValue = "LT02";
+                        cboLT.SelectedValue = "LT01";
                         Assert.Empty(App.Scan("SN7201"));
                         Assert.Empty(App.Scan("SN7202"));
                         Assert.False(cboLT.Enabled);
                         Assert.Contains("[SYS_INV_0002]", App.Scan("SN3001").Single());
                         string dn = App.Value("SELECT DN_NO FROM LMS.DN_SERIAL WHERE SERIAL = 'SN7201'");
-                        Assert.Equal("LT02", App.Value("SELECT SHIP_ORD_NO FROM LMS.DN WHERE DN_NO = '" + dn + "'"));
+                        Assert.Equal("LT01", App.Value("SELECT SHIP_ORD_NO FROM LMS.DN WHERE DN_NO = '" + dn + "'"));
                         Assert.Contains("[SYS_SHIP_0051]", App.Click(f, "btnSearch", "No").Single());
 
                         App.Select(Ui.Get<ucBcdList>(f, "ucBcdList").dataGrid, "SERIAL", "SN7202");

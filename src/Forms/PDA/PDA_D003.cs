@@ -4,11 +4,9 @@ using System.Windows.Forms;
 using System.Data;
 using System.ServiceModel;
 
-using ELVIVEX.Framework;
 using ELVIVEX.SmartDevice;
 using ELVIVEX.SmartDevice.WCFClient;
 
-using ImagerNet;
 
 using CALLAVIO.Class;
 

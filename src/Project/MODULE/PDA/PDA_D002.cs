@@ -95,7 +95,7 @@ namespace CALLAVIO.Forms.PDA
                 this.lblInfo.Text = "";
                 this.ucBcdList.Init();
                 this.cboCust.DataSource = null;
-                this.SetComboBox(this, this.cboCust, "PKGPDA_COMM.GET_CUSTPLANT", new string[] { "A_PLANT" }, new object[] { clsVal.sPlant });
+                this.SetComboBox(this, this.cboCust, "PKGPDA_COMM.GET_CUSTPLANT", new string[] { "A_PLANT" }, new string[] { clsVal.sPlant });
             }
             catch (Exception exception)
             {
@@ -111,7 +111,7 @@ namespace CALLAVIO.Forms.PDA
                 this.msDnNo = "";
                 this.lblInfo.Text = "";
                 this.ucBcdList.Init();
-                this.SetComboBox(this, this.cboWhs, "PKGPDA_COMM.GET_WHS", new string[] { "A_PLANT", "A_CUST" }, new object[] { clsVal.sPlant, string.Concat(this.cboCust.SelectedValue) });
+                this.SetComboBox(this, this.cboWhs, "PKGPDA_COMM.GET_WHS", new string[] { "A_PLANT", "A_CUST" }, new string[] { clsVal.sPlant, string.Concat(this.cboCust.SelectedValue) });
                 if (string.Concat(this.cboCust.SelectedValue) != "")
                 {
                     this.msCarNo = string.Concat(this.cboCust.SelectedValue);
@@ -198,7 +198,7 @@ namespace CALLAVIO.Forms.PDA
                 }
                 this.chkRSave_CheckStateChanged_1(null, null);
                 this.ucBcdList.BcdDeleteEvent += new ucBcdList.ucBcdListDeleteEventHandler(this.ucBcdList_BcdDeleteEvent);
-                this.SetComboBox(this, this.cboCust, "PKGPDA_COMM.GET_CUSTPLANT", new string[] { "A_PLANT" }, new object[] { clsVal.sPlant });
+                this.SetComboBox(this, this.cboCust, "PKGPDA_COMM.GET_CUSTPLANT", new string[] { "A_PLANT" }, new string[] { clsVal.sPlant });
                 this.ucBcdList.BcdInputEvent += new ucBcdList.BcdInputEventHandler(this.ucBcdList_BcdInputEvent);
                 this.SetScanEvent(true);
                 base.SetLanguage(this);

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Data;
 using CALLAVIO.Forms.COM;
 using CALLAVIO.Class;
-using LMS_PDA;
 
 namespace CALLAVIO.Forms.PDA
 {

@@ -1,0 +1,14 @@
+namespace ELVIVEX.Common.Interface
+{
+    /// <summary>
+    /// Screen base types: BASE.ShowMessage message types, used with an (int) cast.
+    /// </summary>
+    public class IBase
+    {
+        public enum MessageBoxType
+        {
+            Information = -1,
+            Question = 1,
+        }
+    }
+}
