@@ -48,7 +48,7 @@ namespace LMS_PDA.Tests
                         Assert.Empty(App.Scan("SN5005"));
                         Assert.Equal(3, App.List(f).Rows.Count);
                         Assert.Equal("PL9002", App.Value("SELECT PLT_NO FROM LMS.SERIAL_MST WHERE SERIAL = 'SN5005'"));
-                        Assert.Contains("[SYS_PDA_0023]", App.Scan("SN5101").Single());
+                        Assert.Contains("[SYS_PDA_0024]", App.Scan("SN5101").Single());
 
                         ucBcdList list = Ui.Get<ucBcdList>(f, "ucBcdList");
                         App.Select(list.dataGrid, "SERIAL", "SN5001");
@@ -77,7 +77,7 @@ namespace LMS_PDA.Tests
                         ucBcdList list = Ui.Get<ucBcdList>(f, "ucBcdList");
                         Assert.Empty(App.Enter(list, "txtBcd", "SN5103"));
                         Assert.Equal("PL9003", App.Value("SELECT PLT_NO FROM LMS.SERIAL_MST WHERE SERIAL = 'SN5103'"));
-                        Assert.Contains("[SYS_PDA_0023]", App.Scan("SN6201").Single());
+                        Assert.Contains("[SYS_PDA_0024]", App.Scan("SN6201").Single());
 
                         App.Select(list.dataGrid, "SERIAL", "SN5101");
                         Assert.Empty(Ui.Boxes(() => list.btnDelete.PerformClick()));

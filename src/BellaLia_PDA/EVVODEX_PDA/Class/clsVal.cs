@@ -26,5 +26,20 @@ namespace CALLAVIO.Class
         public static string M3Model = "M3U";
         public static int AddPos = 1;
 
+        /// <summary>
+        /// Message types of BASE.ShowMessage for exception text (SQL_DML) and for results.
+        /// </summary>
+        public static class SqlState
+        {
+            public const int SQL_DML = 2;
+        }
+
+        public static class Result
+        {
+            public const int MSG_ERR = -1;
+            public const int MSG_INFORMATION = 0;
+            public const int MSG_QUESTION = 1;
+        }
+
     }
 }
