@@ -82,7 +82,7 @@ INSERT INTO MENU VALUES
   (303, 30, 'Prod Receipt', 'PDA_D002', ''),
   (304, 30, 'Prod Receipt (Cust)', 'PDA_D010', ''),
   (305, 30, 'Inv Survey In', 'PDA_D003', ''),
-  (401, 40, 'Stock Adjust', 'PDA_D004', ''),
+  (401, 40, 'Stock Adjust', 'PDA_D004', 'STOCK'),
   (402, 40, 'Serial Scrap', 'PDA_D007', ''),
   (403, 40, 'Other Out', 'PDA_D008', ''),
   (404, 40, 'ALC Inspection', 'PDA_D009', ''),

@@ -102,7 +102,7 @@ namespace LMS_PDA.Tests
                     Assert.Equal("Admin Kim(Plant 200)", Ui.Get<Label>(main, "lblUser").Text);
                     Assert.Equal(new[] { "SHIPPING", "PALLET", "PRODUCTION", "STOCK" },
                         Ui.Get<TabControl>(main, "tabMenu").TabPages.Cast<TabPage>().Select(t => t.Text));
-                    Assert.Equal("PDA_D004|W|", App.MenuButton(main, "PDA_D004").Tag);
+                    Assert.Equal("PDA_D004|W|STOCK", App.MenuButton(main, "PDA_D004").Tag);
                     Assert.Equal("Stock Adjust", App.MenuButton(main, "PDA_D004").Text);
                     Assert.Equal("P200", App.Sql("SELECT PLANT_CD FROM LMS.LOGIN_LOG ORDER BY LOGIN_DT DESC LIMIT 1").Rows[0][0]);
                 }
@@ -113,8 +113,25 @@ namespace LMS_PDA.Tests
                     Assert.Equal("ENGLISH", Ui.Get<ComboBox>(main, "cboLanguage").SelectedValue);
                     Ui.Get<ComboBox>(main, "cboLanguage").SelectedValue = "LOCAL";
                     App.Login(main, "viewer", "1234");
-                    Assert.Equal("PDA_D004|R|", App.MenuButton(main, "PDA_D004").Tag);
+                    Assert.Equal("PDA_D004|R|STOCK", App.MenuButton(main, "PDA_D004").Tag);
                 }
+            });
+        }
+
+        [Fact]
+        public void MenuButton_OpensItsScreenWithRoleAndParam()
+        {
+            Ui.Run(() =>
+            {
+                foreach (string user in new[] { "admin", "viewer" })
+                    using (MAIN main = App.LoggedIn(user))
+                        App.InScreen(main, "PDA_D004", f =>
+                        {
+                            Assert.Equal("Stock Adjust", f.Text);
+                            Assert.Equal("STOCK", f.msFormParam);
+                            Assert.Equal(user == "admin" ? "W" : "R", f.msFormRole);
+                            Assert.Equal(user == "admin", Ui.Get<Button>(f, "btnSave").Enabled);
+                        });
             });
         }
 
