@@ -174,7 +174,7 @@ static class Program
             using MySqlDataReader r = meta.ExecuteReader();
             while (r.Read()) parameters.Add((r.GetString(0), r.GetString(1)));
         }
-        if (parameters.Count == 0 && !Exists(conn, name[0], name[1])) throw new InvalidOperationException($"Procedure {procName} does not exist.");
+        if (parameters.Count == 0) throw new InvalidOperationException($"Procedure {procName} does not exist.");
         if (args != null)
             foreach (string key in args.Keys)
                 if (!parameters.Exists(p => string.Equals(p.Name, key, StringComparison.OrdinalIgnoreCase)))
@@ -203,14 +203,6 @@ static class Program
             ReturnInt = cmd.Parameters.Contains("@O_RTN_INT") && cmd.Parameters["@O_RTN_INT"].Value != DBNull.Value ? Convert.ToInt32(cmd.Parameters["@O_RTN_INT"].Value) : 0,
             ReturnString = cmd.Parameters.Contains("@O_RTN_STR") ? Convert.ToString(cmd.Parameters["@O_RTN_STR"].Value) : "",
         };
-    }
-
-    static bool Exists(MySqlConnection conn, string schema, string proc)
-    {
-        using MySqlCommand cmd = new MySqlCommand("SELECT COUNT(*) FROM information_schema.ROUTINES WHERE ROUTINE_SCHEMA = @s AND ROUTINE_NAME = @p", conn);
-        cmd.Parameters.AddWithValue("@s", schema);
-        cmd.Parameters.AddWithValue("@p", proc);
-        return Convert.ToInt32(cmd.ExecuteScalar()) > 0;
     }
 
     // ExecuteQuery: ReturnInt = rows affected; ExecuteQueryReturnDataSet: the result sets, ReturnInt = rows read.

@@ -165,6 +165,12 @@ namespace LMS_PDA.Tests
             return table.Rows.Count == 0 ? null : Convert.ToString(table.Rows[0][0]);
         }
 
+        /// <summary>A column of the serial's row in LMS.SERIAL_MST.</summary>
+        public static string Serial(string serial, string column)
+        {
+            return Value("SELECT " + column + " FROM LMS.SERIAL_MST WHERE SERIAL = '" + serial + "'");
+        }
+
         public static int Exec(string sql)
         {
             DatabaseServiceClientHelper helper = Helper();

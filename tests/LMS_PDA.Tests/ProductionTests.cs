@@ -8,11 +8,6 @@ namespace LMS_PDA.Tests
 {
     public class ProductionTests
     {
-        static string Serial(string serial, string column)
-        {
-            return App.Value("SELECT " + column + " FROM LMS.SERIAL_MST WHERE SERIAL = '" + serial + "'");
-        }
-
         [Fact]
         public void C001_RegistersSerialsToLine_AtOnceAndInBatch()
         {
@@ -23,14 +18,14 @@ namespace LMS_PDA.Tests
                     {
                         Assert.Equal("L1", Ui.Get<ComboBox>(f, "cboLine").SelectedValue);
                         Assert.Empty(App.Scan("SN8101"));
-                        Assert.Equal("L1", Serial("SN8101", "LINE_CD"));
+                        Assert.Equal("L1", App.Serial("SN8101", "LINE_CD"));
                         Assert.Contains("[SYS_COMM_0025]", App.Scan("SN8101").Single());
 
                         App.Tick(f, "chkRSave");
                         Ui.Get<ComboBox>(f, "cboLine").SelectedValue = "L2";
                         Assert.Empty(App.Scan("SN8102"));
                         Assert.Empty(App.Scan("SN8103"));
-                        Assert.Equal("", Serial("SN8102", "LINE_CD"));
+                        Assert.Equal("", App.Serial("SN8102", "LINE_CD"));
                         Assert.Contains("[SYS_PDA_0002]", App.Click(f, "btnSave", "Yes").Single());
                         Assert.Equal("L2 L2", App.Value("SELECT GROUP_CONCAT(LINE_CD SEPARATOR ' ') FROM LMS.SERIAL_MST WHERE SERIAL IN ('SN8102', 'SN8103')"));
 
@@ -49,7 +44,7 @@ namespace LMS_PDA.Tests
                     App.InScreen(main, "PDA_C003", f =>
                     {
                         Assert.Empty(App.Scan("SN8201"));
-                        Assert.Equal("CKD", Serial("SN8201", "LINE_CD"));
+                        Assert.Equal("CKD", App.Serial("SN8201", "LINE_CD"));
                         Assert.Equal("CKD", App.Value("SELECT TXN_CD FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN8201'"));
                         Assert.Equal(new[] { "[SYS_COMM_0007]", "[SYS_INV_0002]" }, App.Scan("SN3001").Select(b => b.Substring(0, b.IndexOf(']') + 1)));
 
@@ -75,7 +70,7 @@ namespace LMS_PDA.Tests
                         Assert.Contains("W02", ((DataTable)cboWhs.DataSource).Rows.Cast<DataRow>().Select(r => (string)r["VAL"]));
                         cboWhs.SelectedValue = "W02";
                         Assert.Empty(App.Scan("SN8001"));
-                        Assert.Equal("S W02", Serial("SN8001", "CONCAT(STATUS, ' ', WHS_CD)"));
+                        Assert.Equal("S W02", App.Serial("SN8001", "CONCAT(STATUS, ' ', WHS_CD)"));
                         Assert.Contains("[SYS_PRC_0010]", App.Scan("SN8101").Single());
 
                         App.Tick(f, "chkRSave");
@@ -83,7 +78,7 @@ namespace LMS_PDA.Tests
                         Assert.Empty(App.Scan("SN8003"));
                         Ui.Get<ComboBox>(f, "cboWhs").SelectedValue = "W01";
                         Assert.Contains("[SYS_INV_0008]", App.Click(f, "btnSave", "Yes").Single());
-                        Assert.Equal("S W01", Serial("SN8003", "CONCAT(STATUS, ' ', WHS_CD)"));
+                        Assert.Equal("S W01", App.Serial("SN8003", "CONCAT(STATUS, ' ', WHS_CD)"));
                         Assert.Equal("T1010", App.Value("SELECT TXN_CD FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN8002'"));
                     });
             });
@@ -100,7 +95,7 @@ namespace LMS_PDA.Tests
                         ComboBox cboWhs = Ui.Get<ComboBox>(f, "cboWhs");
                         cboWhs.SelectedValue = "PWH";
                         Assert.Empty(App.Scan("SN8004"));
-                        Assert.Equal("S PWH", Serial("SN8004", "CONCAT(STATUS, ' ', WHS_CD)"));
+                        Assert.Equal("S PWH", App.Serial("SN8004", "CONCAT(STATUS, ' ', WHS_CD)"));
 
                         App.Tick(f, "chkRSave");
                         Assert.Empty(App.Scan("SN8005"));
@@ -109,7 +104,7 @@ namespace LMS_PDA.Tests
                         Assert.Contains("[SYS_INV_0009]", App.Click(f, "btnSave", "Yes").Last());
                         Ui.Get<ComboBox>(f, "cboWhs").SelectedValue = "W01";
                         Assert.Contains("[SYS_INV_0008]", App.Click(f, "btnSave", "Yes").Single());
-                        Assert.Equal("S W01", Serial("SN8006", "CONCAT(STATUS, ' ', WHS_CD)"));
+                        Assert.Equal("S W01", App.Serial("SN8006", "CONCAT(STATUS, ' ', WHS_CD)"));
                     });
             });
         }
@@ -124,7 +119,7 @@ namespace LMS_PDA.Tests
                     {
                         Ui.Get<ComboBox>(f, "cboWhs").SelectedValue = "W02";
                         Assert.Empty(App.Scan("SN8301"));
-                        Assert.Equal("W02", Serial("SN8301", "WHS_CD"));
+                        Assert.Equal("W02", App.Serial("SN8301", "WHS_CD"));
                         Assert.Equal("T9090", App.Value("SELECT TXN_CD FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN8301'"));
                         Assert.Contains("[SYS_INV_0002]", App.Scan("SN8007").Single());
 

@@ -8,11 +8,6 @@ namespace LMS_PDA.Tests
 {
     public class StockTests
     {
-        static string Serial(string serial, string column)
-        {
-            return App.Value("SELECT " + column + " FROM LMS.SERIAL_MST WHERE SERIAL = '" + serial + "'");
-        }
-
         [Fact]
         public void D004_AdjustsTheQuantityOfAScannedSerial()
         {
@@ -27,7 +22,7 @@ namespace LMS_PDA.Tests
                         Assert.Contains("QTY : 5EA", Ui.Get<Label>(f, "lblInfo").Text);
                         Ui.Get<NumericUpDown>(f, "numQty").Value = 20;
                         Assert.Contains("[SYS_COMM_0023]", App.Click(f, "btnSave", "Yes").Single());
-                        Assert.Equal("20", Serial("SN9001", "QTY"));
+                        Assert.Equal("20", App.Serial("SN9001", "QTY"));
                         Assert.Equal("PDA 재고 조정", App.Value("SELECT REMARKS FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN9001' AND TXN_CD = 'ADJ'"));
                         Assert.Equal("", Ui.Get<Label>(f, "lblInfo").Text);
                     });
@@ -46,7 +41,7 @@ namespace LMS_PDA.Tests
                         Assert.Empty(App.Scan("SN9101"));
                         Assert.StartsWith("S/N : SN9101", Ui.Get<Label>(f, "lblInfo").Text);
                         Assert.Contains("[SYS_PRC_0018]", App.Click(f, "btnSave", "Yes").Single());
-                        Assert.Equal("X", Serial("SN9101", "STATUS"));
+                        Assert.Equal("X", App.Serial("SN9101", "STATUS"));
                         Assert.Contains("[SYS_INV_0002]", App.Enter(f, "txtPlt", "SN9101").Single());
                     });
             });
@@ -63,7 +58,7 @@ namespace LMS_PDA.Tests
                         ComboBox cboOutDept = Ui.Get<ComboBox>(f, "cboOutDept");
                         Assert.Equal("D10", cboOutDept.SelectedValue);
                         Assert.Empty(App.Scan("SN9201"));
-                        Assert.Equal("O", Serial("SN9201", "STATUS"));
+                        Assert.Equal("O", App.Serial("SN9201", "STATUS"));
                         Assert.Equal("D10", App.Value("SELECT REMARKS FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN9201' AND TXN_CD = 'OTHER_OUT'"));
                         cboOutDept.SelectedIndex = -1;
                         Assert.Contains("[SYS_INV_0010]", App.Scan("SN9202").Single());
@@ -123,7 +118,7 @@ namespace LMS_PDA.Tests
                         Assert.Empty(App.Scan(merged));
                         Assert.Empty(App.Scan("SN9403"));
                         Assert.Contains("[SYS_INV_0011]", App.Click(f, "btnSave", "Yes").Last());
-                        Assert.Equal("S", Serial(merged, "STATUS"));
+                        Assert.Equal("S", App.Serial(merged, "STATUS"));
                     });
             });
         }
