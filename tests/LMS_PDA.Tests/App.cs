@@ -59,6 +59,16 @@ namespace LMS_PDA.Tests
             return null;
         }
 
+        /// <summary>On the UI thread: logs in, opens the screen from the menu and runs the body in it.</summary>
+        public static void Screen(string formCd, Action<BASE> body)
+        {
+            Ui.Run(() =>
+            {
+                using (MAIN main = LoggedIn())
+                    InScreen(main, formCd, body);
+            });
+        }
+
         /// <summary>
         /// Presses the screen's menu button (MAIN.btn_Click opens it with ShowDialog), runs the body in the open
         /// screen, then closes it.

@@ -1,7 +1,6 @@
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using CALLAVIO.Forms.COM;
 using Xunit;
 
 namespace LMS_PDA.Tests
@@ -11,125 +10,105 @@ namespace LMS_PDA.Tests
         [Fact]
         public void C001_RegistersSerialsToLine_AtOnceAndInBatch()
         {
-            Ui.Run(() =>
+            App.Screen("PDA_C001", f =>
             {
-                using (MAIN main = App.LoggedIn())
-                    App.InScreen(main, "PDA_C001", f =>
-                    {
-                        Assert.Equal("L1", Ui.Get<ComboBox>(f, "cboLine").SelectedValue);
-                        Assert.Empty(App.Scan("SN8101"));
-                        Assert.Equal("L1", App.Serial("SN8101", "LINE_CD"));
-                        Assert.Contains("[SYS_COMM_0025]", App.Scan("SN8101").Single());
+                Assert.Equal("L1", Ui.Get<ComboBox>(f, "cboLine").SelectedValue);
+                Assert.Empty(App.Scan("SN8101"));
+                Assert.Equal("L1", App.Serial("SN8101", "LINE_CD"));
+                Assert.Contains("[SYS_COMM_0025]", App.Scan("SN8101").Single());
 
-                        App.Tick(f, "chkRSave");
-                        Ui.Get<ComboBox>(f, "cboLine").SelectedValue = "L2";
-                        Assert.Empty(App.Scan("SN8102"));
-                        Assert.Empty(App.Scan("SN8103"));
-                        Assert.Equal("", App.Serial("SN8102", "LINE_CD"));
-                        Assert.Contains("[SYS_PDA_0002]", App.Click(f, "btnSave", "Yes").Single());
-                        Assert.Equal("L2 L2", App.Value("SELECT GROUP_CONCAT(LINE_CD SEPARATOR ' ') FROM LMS.SERIAL_MST WHERE SERIAL IN ('SN8102', 'SN8103')"));
+                App.Tick(f, "chkRSave");
+                Ui.Get<ComboBox>(f, "cboLine").SelectedValue = "L2";
+                Assert.Empty(App.Scan("SN8102"));
+                Assert.Empty(App.Scan("SN8103"));
+                Assert.Equal("", App.Serial("SN8102", "LINE_CD"));
+                Assert.Contains("[SYS_PDA_0002]", App.Click(f, "btnSave", "Yes").Single());
+                Assert.Equal("L2 L2", App.Value("SELECT GROUP_CONCAT(LINE_CD SEPARATOR ' ') FROM LMS.SERIAL_MST WHERE SERIAL IN ('SN8102', 'SN8103')"));
 
-                        Assert.Empty(App.Scan("SN8101"));
-                        Assert.Contains("[SYS_SHIP_0021]", App.Click(f, "btnSave", "Yes").Last());
-                    });
+                Assert.Empty(App.Scan("SN8101"));
+                Assert.Contains("[SYS_SHIP_0021]", App.Click(f, "btnSave", "Yes").Last());
             });
         }
 
         [Fact]
         public void C003_RegistersCkdSerials_AtOnceAndInBatch()
         {
-            Ui.Run(() =>
+            App.Screen("PDA_C003", f =>
             {
-                using (MAIN main = App.LoggedIn())
-                    App.InScreen(main, "PDA_C003", f =>
-                    {
-                        Assert.Empty(App.Scan("SN8201"));
-                        Assert.Equal("CKD", App.Serial("SN8201", "LINE_CD"));
-                        Assert.Equal("CKD", App.Value("SELECT TXN_CD FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN8201'"));
-                        Assert.Equal(new[] { "[SYS_COMM_0007]", "[SYS_INV_0002]" }, App.Scan("SN3001").Select(b => b.Substring(0, b.IndexOf(']') + 1)));
+                Assert.Empty(App.Scan("SN8201"));
+                Assert.Equal("CKD", App.Serial("SN8201", "LINE_CD"));
+                Assert.Equal("CKD", App.Value("SELECT TXN_CD FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN8201'"));
+                Assert.Equal(new[] { "[SYS_COMM_0007]", "[SYS_INV_0002]" }, App.Scan("SN3001").Select(b => b.Substring(0, b.IndexOf(']') + 1)));
 
-                        App.Tick(f, "chkRSave");
-                        Assert.Empty(App.Scan("SN8202"));
-                        Assert.Empty(App.Scan("SN8203"));
-                        Assert.Contains("[SYS_PDA_0002]", App.Click(f, "btnSave", "Yes").Single());
-                        Assert.Equal("CKD CKD", App.Value("SELECT GROUP_CONCAT(LINE_CD SEPARATOR ' ') FROM LMS.SERIAL_MST WHERE SERIAL IN ('SN8202', 'SN8203')"));
-                    });
+                App.Tick(f, "chkRSave");
+                Assert.Empty(App.Scan("SN8202"));
+                Assert.Empty(App.Scan("SN8203"));
+                Assert.Contains("[SYS_PDA_0002]", App.Click(f, "btnSave", "Yes").Single());
+                Assert.Equal("CKD CKD", App.Value("SELECT GROUP_CONCAT(LINE_CD SEPARATOR ' ') FROM LMS.SERIAL_MST WHERE SERIAL IN ('SN8202', 'SN8203')"));
             });
         }
 
         [Fact]
         public void D002_ReceivesProducedSerialsIntoWarehouse_AtOnceAndInBatch()
         {
-            Ui.Run(() =>
+            App.Screen("PDA_D002", f =>
             {
-                using (MAIN main = App.LoggedIn())
-                    App.InScreen(main, "PDA_D002", f =>
-                    {
-                        Assert.Equal("C001", Ui.Get<ComboBox>(f, "cboCust").SelectedValue);
-                        ComboBox cboWhs = Ui.Get<ComboBox>(f, "cboWhs");
-                        Assert.Contains("W02", ((DataTable)cboWhs.DataSource).Rows.Cast<DataRow>().Select(r => (string)r["VAL"]));
-                        cboWhs.SelectedValue = "W02";
-                        Assert.Empty(App.Scan("SN8001"));
-                        Assert.Equal("S W02", App.Serial("SN8001", "CONCAT(STATUS, ' ', WHS_CD)"));
-                        Assert.Contains("[SYS_PRC_0010]", App.Scan("SN8101").Single());
+                Assert.Equal("C001", Ui.Get<ComboBox>(f, "cboCust").SelectedValue);
+                ComboBox cboWhs = Ui.Get<ComboBox>(f, "cboWhs");
+                Assert.Contains("W02", ((DataTable)cboWhs.DataSource).Rows.Cast<DataRow>().Select(r => (string)r["VAL"]));
+                cboWhs.SelectedValue = "W02";
+                Assert.Empty(App.Scan("SN8001"));
+                Assert.Equal("S W02", App.Serial("SN8001", "CONCAT(STATUS, ' ', WHS_CD)"));
+                Assert.Contains("[SYS_PRC_0010]", App.Scan("SN8101").Single());
 
-                        App.Tick(f, "chkRSave");
-                        Assert.Empty(App.Scan("SN8002"));
-                        Assert.Empty(App.Scan("SN8003"));
-                        Ui.Get<ComboBox>(f, "cboWhs").SelectedValue = "W01";
-                        Assert.Contains("[SYS_INV_0008]", App.Click(f, "btnSave", "Yes").Single());
-                        Assert.Equal("S W01", App.Serial("SN8003", "CONCAT(STATUS, ' ', WHS_CD)"));
-                        Assert.Equal("T1010", App.Value("SELECT TXN_CD FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN8002'"));
-                    });
+                App.Tick(f, "chkRSave");
+                Assert.Empty(App.Scan("SN8002"));
+                Assert.Empty(App.Scan("SN8003"));
+                Ui.Get<ComboBox>(f, "cboWhs").SelectedValue = "W01";
+                Assert.Contains("[SYS_INV_0008]", App.Click(f, "btnSave", "Yes").Single());
+                Assert.Equal("S W01", App.Serial("SN8003", "CONCAT(STATUS, ' ', WHS_CD)"));
+                Assert.Equal("T1010", App.Value("SELECT TXN_CD FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN8002'"));
             });
         }
 
         [Fact]
         public void D010_ReceivesProducedSerialsByCustomerAndWarehouse_AndRefusesNoWarehouse()
         {
-            Ui.Run(() =>
+            App.Screen("PDA_D010", f =>
             {
-                using (MAIN main = App.LoggedIn())
-                    App.InScreen(main, "PDA_D010", f =>
-                    {
-                        ComboBox cboWhs = Ui.Get<ComboBox>(f, "cboWhs");
-                        cboWhs.SelectedValue = "PWH";
-                        Assert.Empty(App.Scan("SN8004"));
-                        Assert.Equal("S PWH", App.Serial("SN8004", "CONCAT(STATUS, ' ', WHS_CD)"));
+                ComboBox cboWhs = Ui.Get<ComboBox>(f, "cboWhs");
+                cboWhs.SelectedValue = "PWH";
+                Assert.Empty(App.Scan("SN8004"));
+                Assert.Equal("S PWH", App.Serial("SN8004", "CONCAT(STATUS, ' ', WHS_CD)"));
 
-                        App.Tick(f, "chkRSave");
-                        Assert.Empty(App.Scan("SN8005"));
-                        Assert.Empty(App.Scan("SN8006"));
-                        Ui.Get<ComboBox>(f, "cboWhs").SelectedIndex = -1;
-                        Assert.Contains("[SYS_INV_0009]", App.Click(f, "btnSave", "Yes").Last());
-                        Ui.Get<ComboBox>(f, "cboWhs").SelectedValue = "W01";
-                        Assert.Contains("[SYS_INV_0008]", App.Click(f, "btnSave", "Yes").Single());
-                        Assert.Equal("S W01", App.Serial("SN8006", "CONCAT(STATUS, ' ', WHS_CD)"));
-                    });
+                App.Tick(f, "chkRSave");
+                Assert.Empty(App.Scan("SN8005"));
+                Assert.Empty(App.Scan("SN8006"));
+                Ui.Get<ComboBox>(f, "cboWhs").SelectedIndex = -1;
+                Assert.Contains("[SYS_INV_0009]", App.Click(f, "btnSave", "Yes").Last());
+                Ui.Get<ComboBox>(f, "cboWhs").SelectedValue = "W01";
+                Assert.Contains("[SYS_INV_0008]", App.Click(f, "btnSave", "Yes").Single());
+                Assert.Equal("S W01", App.Serial("SN8006", "CONCAT(STATUS, ' ', WHS_CD)"));
             });
         }
 
         [Fact]
         public void D003_RegistersSurveyedSerialsInWarehouse_AtOnceAndInBatch()
         {
-            Ui.Run(() =>
+            App.Screen("PDA_D003", f =>
             {
-                using (MAIN main = App.LoggedIn())
-                    App.InScreen(main, "PDA_D003", f =>
-                    {
-                        Ui.Get<ComboBox>(f, "cboWhs").SelectedValue = "W02";
-                        Assert.Empty(App.Scan("SN8301"));
-                        Assert.Equal("W02", App.Serial("SN8301", "WHS_CD"));
-                        Assert.Equal("T9090", App.Value("SELECT TXN_CD FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN8301'"));
-                        Assert.Contains("[SYS_INV_0002]", App.Scan("SN8007").Single());
+                Ui.Get<ComboBox>(f, "cboWhs").SelectedValue = "W02";
+                Assert.Empty(App.Scan("SN8301"));
+                Assert.Equal("W02", App.Serial("SN8301", "WHS_CD"));
+                Assert.Equal("T9090", App.Value("SELECT TXN_CD FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN8301'"));
+                Assert.Contains("[SYS_INV_0002]", App.Scan("SN8007").Single());
 
-                        App.Tick(f, "chkRSave");
-                        Assert.Empty(App.Scan("SN8302"));
-                        Assert.Empty(App.Scan("SN8303"));
-                        Ui.Get<ComboBox>(f, "cboWhs").SelectedValue = "PWH";
-                        Assert.Contains("[SYS_INV_0008]", App.Click(f, "btnSave", "Yes").Single());
-                        Assert.Equal("PWH PWH", App.Value("SELECT GROUP_CONCAT(WHS_CD SEPARATOR ' ') FROM LMS.SERIAL_MST WHERE SERIAL IN ('SN8302', 'SN8303')"));
-                    });
+                App.Tick(f, "chkRSave");
+                Assert.Empty(App.Scan("SN8302"));
+                Assert.Empty(App.Scan("SN8303"));
+                Ui.Get<ComboBox>(f, "cboWhs").SelectedValue = "PWH";
+                Assert.Contains("[SYS_INV_0008]", App.Click(f, "btnSave", "Yes").Single());
+                Assert.Equal("PWH PWH", App.Value("SELECT GROUP_CONCAT(WHS_CD SEPARATOR ' ') FROM LMS.SERIAL_MST WHERE SERIAL IN ('SN8302', 'SN8303')"));
             });
         }
     }

@@ -1,7 +1,6 @@
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using CALLAVIO.Forms.COM;
 using CALLAVIO.UserControls;
 using Xunit;
 
@@ -12,93 +11,77 @@ namespace LMS_PDA.Tests
         [Fact]
         public void A008_ChecksEachSerialAndRecordsTheInspection()
         {
-            Ui.Run(() =>
+            App.Screen("PDA_A008", f =>
             {
-                using (MAIN main = App.LoggedIn())
-                    App.InScreen(main, "PDA_A008", f =>
-                    {
-                        Assert.Contains("[SYS_PDA_0001]", App.Click(f, "button1").Single());
-                        Assert.Empty(App.Scan("SN7001"));
-                        Assert.Empty(App.Scan("SN7002"));
-                        Assert.StartsWith("S/N : SN7002", Ui.Get<Label>(f, "lblInfo").Text);
-                        Assert.Contains("[SYS_COMM_0025]", App.Scan("SN7001").Single());
-                        Assert.Contains("[SYS_INV_0002]", App.Scan("SN3001").Single());
-                        Assert.Equal(2, App.List(f).Rows.Count);
+                Assert.Contains("[SYS_PDA_0001]", App.Click(f, "button1").Single());
+                Assert.Empty(App.Scan("SN7001"));
+                Assert.Empty(App.Scan("SN7002"));
+                Assert.StartsWith("S/N : SN7002", Ui.Get<Label>(f, "lblInfo").Text);
+                Assert.Contains("[SYS_COMM_0025]", App.Scan("SN7001").Single());
+                Assert.Contains("[SYS_INV_0002]", App.Scan("SN3001").Single());
+                Assert.Equal(2, App.List(f).Rows.Count);
 
-                        Assert.Contains("[SYS_COMM_0001]", App.Click(f, "button1", "Yes").Single());
-                        Assert.Equal("2", App.Value("SELECT COUNT(*) FROM LMS.SHIP_INSP WHERE SERIAL IN ('SN7001', 'SN7002') AND INSP_USER = 'admin'"));
-                        Assert.Contains("[SYS_SHIP_0052]", App.Scan("SN7001").Single());
-                    });
+                Assert.Contains("[SYS_COMM_0001]", App.Click(f, "button1", "Yes").Single());
+                Assert.Equal("2", App.Value("SELECT COUNT(*) FROM LMS.SHIP_INSP WHERE SERIAL IN ('SN7001', 'SN7002') AND INSP_USER = 'admin'"));
+                Assert.Contains("[SYS_SHIP_0052]", App.Scan("SN7001").Single());
             });
         }
 
         [Fact]
         public void A009_BooksEachScannedShippedSerialAsReturned()
         {
-            Ui.Run(() =>
+            App.Screen("PDA_A009", f =>
             {
-                using (MAIN main = App.LoggedIn())
-                    App.InScreen(main, "PDA_A009", f =>
-                    {
-                        Assert.Empty(App.Scan("SN7101"));
-                        Assert.Equal("SN7101", App.List(f).Rows[0]["SERIAL"]);
-                        Assert.Equal("S RTN", App.Value("SELECT CONCAT(STATUS, ' ', WHS_CD) FROM LMS.SERIAL_MST WHERE SERIAL = 'SN7101'"));
-                        Assert.Equal("OEM_RTN", App.Value("SELECT TXN_CD FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN7101'"));
-                        Assert.Contains("[SYS_SHIP_0053]", App.Scan("SN7002").Single());
-                        Assert.Contains("[SYS_COMM_0007]", App.Scan("SN0000").Single());
-                        Assert.Single(App.List(f).Rows);
-                    });
+                Assert.Empty(App.Scan("SN7101"));
+                Assert.Equal("SN7101", App.List(f).Rows[0]["SERIAL"]);
+                Assert.Equal("S RTN", App.Value("SELECT CONCAT(STATUS, ' ', WHS_CD) FROM LMS.SERIAL_MST WHERE SERIAL = 'SN7101'"));
+                Assert.Equal("OEM_RTN", App.Value("SELECT TXN_CD FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN7101'"));
+                Assert.Contains("[SYS_SHIP_0053]", App.Scan("SN7002").Single());
+                Assert.Contains("[SYS_COMM_0007]", App.Scan("SN0000").Single());
+                Assert.Single(App.List(f).Rows);
             });
         }
 
         [Fact]
         public void A010_BooksSerialsToLtShippingOrder_RemovesOne_ThenLoadsAndStarts()
         {
-            Ui.Run(() =>
+            App.Screen("PDA_A010", f =>
             {
-                using (MAIN main = App.LoggedIn())
-                    App.InScreen(main, "PDA_A010", f =>
-                    {
-                        ComboBox cboLT = Ui.Get<ComboBox>(f, "cboLT");
-                        Assert.Equal(new[] { "LT01", "LT02" }, ((DataTable)cboLT.DataSource).Rows.Cast<DataRow>().Select(r => (string)r["VAL"]));
-                        cboLT.SelectedValue = "LT01";
-                        Assert.Empty(App.Scan("SN7201"));
-                        Assert.Empty(App.Scan("SN7202"));
-                        Assert.False(cboLT.Enabled);
-                        Assert.Contains("[SYS_INV_0002]", App.Scan("SN3001").Single());
-                        string dn = App.Value("SELECT DN_NO FROM LMS.DN_SERIAL WHERE SERIAL = 'SN7201'");
-                        Assert.Equal("LT01", App.Value("SELECT SHIP_ORD_NO FROM LMS.DN WHERE DN_NO = '" + dn + "'"));
-                        Assert.Contains("[SYS_SHIP_0051]", App.Click(f, "btnSearch", "No").Single());
+                ComboBox cboLT = Ui.Get<ComboBox>(f, "cboLT");
+                Assert.Equal(new[] { "LT01", "LT02" }, ((DataTable)cboLT.DataSource).Rows.Cast<DataRow>().Select(r => (string)r["VAL"]));
+                cboLT.SelectedValue = "LT01";
+                Assert.Empty(App.Scan("SN7201"));
+                Assert.Empty(App.Scan("SN7202"));
+                Assert.False(cboLT.Enabled);
+                Assert.Contains("[SYS_INV_0002]", App.Scan("SN3001").Single());
+                string dn = App.Value("SELECT DN_NO FROM LMS.DN_SERIAL WHERE SERIAL = 'SN7201'");
+                Assert.Equal("LT01", App.Value("SELECT SHIP_ORD_NO FROM LMS.DN WHERE DN_NO = '" + dn + "'"));
+                Assert.Contains("[SYS_SHIP_0051]", App.Click(f, "btnSearch", "No").Single());
 
-                        App.Select(Ui.Get<ucBcdList>(f, "ucBcdList").dataGrid, "SERIAL", "SN7202");
-                        Assert.Contains("[SYS_COMM_0006]", App.Click(f, "btnDelete", "Yes").Single());
-                        Assert.Null(App.Value("SELECT DN_NO FROM LMS.DN_SERIAL WHERE SERIAL = 'SN7202'"));
-                        Assert.Single(App.List(f).Rows);
+                App.Select(Ui.Get<ucBcdList>(f, "ucBcdList").dataGrid, "SERIAL", "SN7202");
+                Assert.Contains("[SYS_COMM_0006]", App.Click(f, "btnDelete", "Yes").Single());
+                Assert.Null(App.Value("SELECT DN_NO FROM LMS.DN_SERIAL WHERE SERIAL = 'SN7202'"));
+                Assert.Single(App.List(f).Rows);
 
-                        Assert.Contains("[SYS_SHIP_0009]", App.Click(f, "btnSave", "Yes").Single());
-                        Assert.Equal("S", App.Value("SELECT STATUS FROM LMS.DN WHERE DN_NO = '" + dn + "'"));
-                        Assert.Equal("O", App.Value("SELECT STATUS FROM LMS.SERIAL_MST WHERE SERIAL = 'SN7201'"));
-                        Assert.Equal("S", App.Value("SELECT STATUS FROM LMS.SERIAL_MST WHERE SERIAL = 'SN7202'"));
-                    });
+                Assert.Contains("[SYS_SHIP_0009]", App.Click(f, "btnSave", "Yes").Single());
+                Assert.Equal("S", App.Value("SELECT STATUS FROM LMS.DN WHERE DN_NO = '" + dn + "'"));
+                Assert.Equal("O", App.Value("SELECT STATUS FROM LMS.SERIAL_MST WHERE SERIAL = 'SN7201'"));
+                Assert.Equal("S", App.Value("SELECT STATUS FROM LMS.SERIAL_MST WHERE SERIAL = 'SN7202'"));
             });
         }
 
         [Fact]
         public void A011_ReceivesEachScannedSerialAtOnce()
         {
-            Ui.Run(() =>
+            App.Screen("PDA_A011", f =>
             {
-                using (MAIN main = App.LoggedIn())
-                    App.InScreen(main, "PDA_A011", f =>
-                    {
-                        Assert.Empty(App.Scan("SN7301"));
-                        Assert.StartsWith("S/N : SN7301", Ui.Get<Label>(f, "lblInfo").Text);
-                        Assert.Equal("S W01", App.Value("SELECT CONCAT(STATUS, ' ', WHS_CD) FROM LMS.SERIAL_MST WHERE SERIAL = 'SN7301'"));
-                        Assert.Equal("PC01", App.Value("SELECT PC_NO FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN7301' AND TXN_CD = 'OSIN'"));
-                        Assert.Contains("[SYS_PRC_0010]", App.Scan("SN7001").Single());
-                        Assert.Contains("[SYS_COMM_0025]", App.Scan("SN7301").Single());
-                        Assert.Single(App.List(f).Rows);
-                    });
+                Assert.Empty(App.Scan("SN7301"));
+                Assert.StartsWith("S/N : SN7301", Ui.Get<Label>(f, "lblInfo").Text);
+                Assert.Equal("S W01", App.Value("SELECT CONCAT(STATUS, ' ', WHS_CD) FROM LMS.SERIAL_MST WHERE SERIAL = 'SN7301'"));
+                Assert.Equal("PC01", App.Value("SELECT PC_NO FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN7301' AND TXN_CD = 'OSIN'"));
+                Assert.Contains("[SYS_PRC_0010]", App.Scan("SN7001").Single());
+                Assert.Contains("[SYS_COMM_0025]", App.Scan("SN7301").Single());
+                Assert.Single(App.List(f).Rows);
             });
         }
     }
