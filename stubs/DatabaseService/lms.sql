@@ -104,7 +104,7 @@ INSERT INTO LANG VALUES
   ('SYS_COMM_0004', '로그아웃 하시겠습니까?', 'Log out?', 'Do you want to log out?'),
   ('SYS_COMM_0005', '종료 하시겠습니까?', 'Quit?', 'Do you want to exit?'),
   ('SYS_COMM_0022', '공장을 선택하세요.', 'Choose a plant.', 'Select a plant.'),
-  ('SYS_COMM_0025', '인식할 수 없는 바코드입니다.', 'Unknown barcode.', 'Barcode not recognized.'),
+  ('SYS_COMM_0025', '이미 스캔한 항목입니다.', 'Already scanned.', 'Already scanned.'),
   ('SYS_USER_0005', '비밀번호가 틀렸습니다.', 'Wrong password.', 'The password is wrong.'),
   ('SYS_USER_0007', '아이디를 입력하세요.', 'Enter your ID.', 'Enter the user ID.'),
   ('SYS_USER_0008', '비밀번호를 입력하세요.', 'Enter your password.', 'Enter the password.'),
@@ -207,6 +207,7 @@ INSERT INTO SERIAL_MST (SERIAL, PLANT_CD, PART_NO, QTY, STATUS, WHS_CD, PLT_NO) 
   ('SN4003', 'P100', 'P-300', 1, 'S', 'W01', ''), ('SN4004', 'P100', 'P-200', 1, 'S', 'W01', ''),
   ('SN5001', 'P100', 'P-100', 1, 'S', 'W01', 'PL9002'), ('SN5002', 'P100', 'P-100', 1, 'S', 'W01', 'PL9002'),
   ('SN5003', 'P100', 'P-100', 1, 'S', 'W01', ''), ('SN5004', 'P100', 'P-200', 1, 'S', 'W01', ''), ('SN5005', 'P100', 'P-200', 1, 'S', 'W01', ''),
+  ('SN5006', 'P100', 'P-100', 1, 'S', 'W01', ''),
   ('SN5101', 'P100', 'P-100', 1, 'S', 'PWH', 'PL9003'), ('SN5102', 'P100', 'P-100', 1, 'S', 'PWH', 'PL9003'),
   ('SN5103', 'P100', 'P-200', 1, 'S', 'PWH', ''),
   ('SN6001', 'P100', 'P-100', 1, 'S', 'W01', ''), ('SN6002', 'P100', 'P-200', 1, 'S', 'W01', ''), ('SN6003', 'P100', 'P-200', 1, 'S', 'W01', ''),
@@ -229,7 +230,7 @@ INSERT INTO SERIAL_MST (SERIAL, PLANT_CD, PART_NO, QTY, STATUS, WHS_CD, PLT_NO) 
 
 CREATE TABLE PALLET (PLT_NO VARCHAR(30) PRIMARY KEY, PLANT_CD VARCHAR(10) NOT NULL, WHS_CD VARCHAR(10) NOT NULL DEFAULT 'W01', DN_NO VARCHAR(20) NOT NULL DEFAULT '',
   PRINT_YN CHAR(1) NOT NULL DEFAULT 'N', REMARKS VARCHAR(200) NOT NULL DEFAULT '', CRT_USER VARCHAR(20) NOT NULL DEFAULT '', CRT_DT DATETIME NOT NULL DEFAULT NOW());
-INSERT INTO PALLET (PLT_NO, PLANT_CD, WHS_CD) VALUES ('PL9001', 'P100', 'W01'), ('PL9002', 'P100', 'W01'), ('PL9003', 'P100', 'PWH'), ('PL9004', 'P100', 'W01');
+INSERT INTO PALLET (PLT_NO, PLANT_CD, WHS_CD) VALUES ('PL9001', 'P100', 'W01'), ('PL9002', 'P100', 'W01'), ('PL9003', 'P100', 'PWH'), ('PL9004', 'P100', 'W01'), ('PL9005', 'P100', 'W01');
 
 -- Invoices of the product warehouse PWH (STATUS O = receiving, C = received, D = departed), their lines and serials.
 CREATE TABLE INVOICE (INVC_NO VARCHAR(20) PRIMARY KEY, PLANT_CD VARCHAR(10) NOT NULL, CUST_CD VARCHAR(10) NOT NULL, STATUS CHAR(1) NOT NULL,
@@ -637,7 +638,8 @@ proc: BEGIN
               WHERE M.SERIAL IS NULL OR M.STATUS <> 'S' OR M.PLT_NO <> '') THEN
     SET O_RTN_INT = 1, O_RTN_STR = 'SYS_PDA_0024'; LEAVE proc;
   END IF;
-  SET V_PLT_NO = CONCAT('PL', DATE_FORMAT(NOW(), '%y%m%d'), LPAD((SELECT COUNT(*) + 1 FROM LMS.PALLET), 4, '0'));
+  SET V_PLT_NO = CONCAT('PL', DATE_FORMAT(NOW(), '%y%m%d'));
+  SET V_PLT_NO = CONCAT(V_PLT_NO, LPAD((SELECT IFNULL(MAX(CAST(SUBSTRING(PLT_NO, 9) AS UNSIGNED)), 0) + 1 FROM LMS.PALLET WHERE PLT_NO LIKE CONCAT(V_PLT_NO, '%')), 4, '0'));
   INSERT INTO LMS.PALLET (PLT_NO, PLANT_CD, DN_NO, PRINT_YN, REMARKS, CRT_USER) VALUES (V_PLT_NO, A_PLANT, A_DN_NO, A_PRINT_YN, A_REMARKS, A_USER);
   UPDATE LMS.SERIAL_MST SET PLT_NO = V_PLT_NO, UPD_USER = A_USER, UPD_DT = NOW() WHERE SERIAL IN (SELECT SERIAL FROM LMS.T_XML);
   SET O_RTN_INT = 0, O_RTN_STR = V_PLT_NO;

@@ -26,6 +26,12 @@ namespace LMS_PDA.Tests
                 Assert.StartsWith("PL", pallet);
                 Assert.Equal(pallet, App.Value("SELECT PLT_NO FROM LMS.SERIAL_MST WHERE SERIAL = 'SN5004'"));
                 Assert.Equal("", App.Value("SELECT DN_NO FROM LMS.PALLET WHERE PLT_NO = '" + pallet + "'"));
+
+                // a dismantled pallet leaves a gap in the numbers; the next pallet still gets a new one
+                App.Exec("DELETE FROM LMS.PALLET WHERE PLT_NO = 'PL9005'");
+                Assert.Empty(App.Scan("SN5006"));
+                Assert.Single(App.Click(f, "btnSave", "Yes"));
+                Assert.NotEqual(pallet, App.Serial("SN5006", "PLT_NO"));
             });
         }
 
