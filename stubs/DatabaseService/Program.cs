@@ -23,23 +23,23 @@ static class Program
     static readonly string ConnectionString = Setting("LMS_DB", "Server=127.0.0.1;Port=3306;User ID=lms;Password=lms;Database=LMS");
     static readonly string ServiceUser = Setting("LMS_SERVICE_USER", "<USER_ID>");
     static readonly string ServicePassword = Setting("LMS_SERVICE_PASSWORD", "<PASSWORD>");
+    static readonly string UpdatePort = Setting("LMS_UPDATE_PORT", "7056");
 
     static void Main()
     {
         string soapPort = Setting("LMS_SOAP_PORT", "8101");
-        string updatePort = Setting("LMS_UPDATE_PORT", "7056");
         int socketPort = int.Parse(Setting("LMS_SOCKET_PORT", "8102"));
 
         HttpListener http = new HttpListener();
         http.Prefixes.Add($"http://127.0.0.1:{soapPort}/");
-        http.Prefixes.Add($"http://127.0.0.1:{updatePort}/");
+        http.Prefixes.Add($"http://127.0.0.1:{UpdatePort}/");
         http.Start();
 
         TcpListener socket = new TcpListener(IPAddress.Loopback, socketPort);
         socket.Start();
         new Thread(() => { while (true) { TcpClient c = socket.AcceptTcpClient(); ThreadPool.QueueUserWorkItem(_ => ServeSocket(c)); } }) { IsBackground = true }.Start();
 
-        Console.WriteLine($"DatabaseService stand-in: SOAP :{soapPort}/LMS_PDA, socket :{socketPort}, update :{updatePort}/PDA_SETUP");
+        Console.WriteLine($"DatabaseService stand-in: SOAP :{soapPort}/LMS_PDA, socket :{socketPort}, update :{UpdatePort}/PDA_SETUP");
         while (true)
         {
             HttpListenerContext ctx = http.GetContext();
@@ -52,7 +52,7 @@ static class Program
         try
         {
             string path = WebUtility.UrlDecode(ctx.Request.RawUrl).Replace('\\', '/');
-            if (ctx.Request.LocalEndPoint.Port.ToString() == Setting("LMS_UPDATE_PORT", "7056"))
+            if (ctx.Request.LocalEndPoint.Port.ToString() == UpdatePort)
             {
                 if (!path.StartsWith("/PDA_SETUP/") || !path.EndsWith("/PDA_Version.xml")) { ctx.Response.StatusCode = 404; return; }
                 string version = Convert.ToString(Query("SELECT APP_VERSION FROM PDA_VERSION").Tables[0].Rows[0][0]);

@@ -22,9 +22,9 @@ namespace LMS_PDA.Tests
                 Assert.Equal(2, App.List(f).Rows.Count);
 
                 Assert.Contains("[SYS_PDA_0004]", App.Click(f, "btnSave", "Yes").Single());
-                string pallet = App.Value("SELECT PLT_NO FROM LMS.SERIAL_MST WHERE SERIAL = 'SN5003'");
+                string pallet = App.Serial("SN5003", "PLT_NO");
                 Assert.StartsWith("PL", pallet);
-                Assert.Equal(pallet, App.Value("SELECT PLT_NO FROM LMS.SERIAL_MST WHERE SERIAL = 'SN5004'"));
+                Assert.Equal(pallet, App.Serial("SN5004", "PLT_NO"));
                 Assert.Equal("", App.Value("SELECT DN_NO FROM LMS.PALLET WHERE PLT_NO = '" + pallet + "'"));
 
                 // a dismantled pallet leaves a gap in the numbers; the next pallet still gets a new one
@@ -45,13 +45,13 @@ namespace LMS_PDA.Tests
                 Assert.StartsWith("PLT NO : PL9002", Ui.Get<Label>(f, "lblInfo").Text);
                 Assert.Empty(App.Scan("SN5005"));
                 Assert.Equal(3, App.List(f).Rows.Count);
-                Assert.Equal("PL9002", App.Value("SELECT PLT_NO FROM LMS.SERIAL_MST WHERE SERIAL = 'SN5005'"));
+                Assert.Equal("PL9002", App.Serial("SN5005", "PLT_NO"));
                 Assert.Contains("[SYS_PDA_0024]", App.Scan("SN5101").Single());
 
                 ucBcdList list = Ui.Get<ucBcdList>(f, "ucBcdList");
                 App.Select(list.dataGrid, "SERIAL", "SN5001");
                 Assert.Contains("[SYS_PDA_0006]", Ui.Boxes(() => list.btnDelete.PerformClick(), "Yes").Single());
-                Assert.Equal("", App.Value("SELECT PLT_NO FROM LMS.SERIAL_MST WHERE SERIAL = 'SN5001'"));
+                Assert.Equal("", App.Serial("SN5001", "PLT_NO"));
                 Assert.Equal(2, App.List(f).Rows.Count);
 
                 App.Tick(f, "chkAll");
@@ -70,7 +70,7 @@ namespace LMS_PDA.Tests
                 Assert.Empty(App.Enter(f, "txtPlt", "PL9003"));
                 ucBcdList list = Ui.Get<ucBcdList>(f, "ucBcdList");
                 Assert.Empty(App.Enter(list, "txtBcd", "SN5103"));
-                Assert.Equal("PL9003", App.Value("SELECT PLT_NO FROM LMS.SERIAL_MST WHERE SERIAL = 'SN5103'"));
+                Assert.Equal("PL9003", App.Serial("SN5103", "PLT_NO"));
                 Assert.Contains("[SYS_PDA_0024]", App.Scan("SN6201").Single());
 
                 App.Select(list.dataGrid, "SERIAL", "SN5101");
@@ -80,7 +80,7 @@ namespace LMS_PDA.Tests
                 App.Tick(f, "chkAll");
                 Assert.Empty(App.Click(f, "btnSave"));
                 Assert.Null(App.Value("SELECT PLT_NO FROM LMS.PALLET WHERE PLT_NO = 'PL9003'"));
-                Assert.Equal("", App.Value("SELECT PLT_NO FROM LMS.SERIAL_MST WHERE SERIAL = 'SN5102'"));
+                Assert.Equal("", App.Serial("SN5102", "PLT_NO"));
             });
         }
 
@@ -108,7 +108,7 @@ namespace LMS_PDA.Tests
 
                 Assert.Contains("[SYS_SHIP_0009]", App.Click(f, "btnSave", "Yes").Single());
                 Assert.Equal("C", App.Value("SELECT STATUS FROM LMS.INVOICE WHERE INVC_NO = 'IV1001'"));
-                Assert.Equal("PWH", App.Value("SELECT WHS_CD FROM LMS.SERIAL_MST WHERE SERIAL = 'SN6005'"));
+                Assert.Equal("PWH", App.Serial("SN6005", "WHS_CD"));
             });
         }
 
@@ -125,7 +125,7 @@ namespace LMS_PDA.Tests
                 Assert.Equal("SN6101", App.Grid(f, "dgDN_list").Rows[0]["SERIAL"]);
                 Assert.Single(App.Click(f, "btnSave", "Yes"));
                 Assert.Equal("D", App.Value("SELECT STATUS FROM LMS.INVOICE WHERE INVC_NO = 'IV2001'"));
-                Assert.Equal("O", App.Value("SELECT STATUS FROM LMS.SERIAL_MST WHERE SERIAL = 'SN6101'"));
+                Assert.Equal("O", App.Serial("SN6101", "STATUS"));
             });
         }
     }

@@ -34,7 +34,7 @@ namespace LMS_PDA.Tests
             {
                 Assert.Empty(App.Scan("SN7101"));
                 Assert.Equal("SN7101", App.List(f).Rows[0]["SERIAL"]);
-                Assert.Equal("S RTN", App.Value("SELECT CONCAT(STATUS, ' ', WHS_CD) FROM LMS.SERIAL_MST WHERE SERIAL = 'SN7101'"));
+                Assert.Equal("S RTN", App.Serial("SN7101", "CONCAT(STATUS, ' ', WHS_CD)"));
                 Assert.Equal("OEM_RTN", App.Value("SELECT TXN_CD FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN7101'"));
                 Assert.Contains("[SYS_SHIP_0053]", App.Scan("SN7002").Single());
                 Assert.Contains("[SYS_COMM_0007]", App.Scan("SN0000").Single());
@@ -65,8 +65,8 @@ namespace LMS_PDA.Tests
 
                 Assert.Contains("[SYS_SHIP_0009]", App.Click(f, "btnSave", "Yes").Single());
                 Assert.Equal("S", App.Value("SELECT STATUS FROM LMS.DN WHERE DN_NO = '" + dn + "'"));
-                Assert.Equal("O", App.Value("SELECT STATUS FROM LMS.SERIAL_MST WHERE SERIAL = 'SN7201'"));
-                Assert.Equal("S", App.Value("SELECT STATUS FROM LMS.SERIAL_MST WHERE SERIAL = 'SN7202'"));
+                Assert.Equal("O", App.Serial("SN7201", "STATUS"));
+                Assert.Equal("S", App.Serial("SN7202", "STATUS"));
             });
         }
 
@@ -77,7 +77,7 @@ namespace LMS_PDA.Tests
             {
                 Assert.Empty(App.Scan("SN7301"));
                 Assert.StartsWith("S/N : SN7301", Ui.Get<Label>(f, "lblInfo").Text);
-                Assert.Equal("S W01", App.Value("SELECT CONCAT(STATUS, ' ', WHS_CD) FROM LMS.SERIAL_MST WHERE SERIAL = 'SN7301'"));
+                Assert.Equal("S W01", App.Serial("SN7301", "CONCAT(STATUS, ' ', WHS_CD)"));
                 Assert.Equal("PC01", App.Value("SELECT PC_NO FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN7301' AND TXN_CD = 'OSIN'"));
                 Assert.Contains("[SYS_PRC_0010]", App.Scan("SN7001").Single());
                 Assert.Contains("[SYS_COMM_0025]", App.Scan("SN7301").Single());

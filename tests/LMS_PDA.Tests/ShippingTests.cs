@@ -32,7 +32,7 @@ namespace LMS_PDA.Tests
 
                 Assert.Equal(2, App.Click(f, "btnSave", "Yes", "Yes").Count);
                 Assert.Equal("S", App.Value("SELECT STATUS FROM LMS.DN WHERE DN_NO = 'DN1001'"));
-                Assert.Equal("O", App.Value("SELECT STATUS FROM LMS.SERIAL_MST WHERE SERIAL = 'SN1005'"));
+                Assert.Equal("O", App.Serial("SN1005", "STATUS"));
                 Assert.Equal("", Ui.Get<Label>(f, "lblInfo").Text.Trim());
             });
         }
@@ -62,7 +62,7 @@ namespace LMS_PDA.Tests
                 Assert.Equal("2", App.Grid(f, "dgDN_list").Rows[0]["SCAN_QTY"].ToString());
                 Assert.Contains("[SYS_PDA_0009]", App.Click(f, "btnSave", "Yes").Single());
                 Assert.Equal("S", App.Value("SELECT STATUS FROM LMS.DN WHERE DN_NO = 'DN2001'"));
-                Assert.Equal("O", App.Value("SELECT STATUS FROM LMS.SERIAL_MST WHERE SERIAL = 'SN2002'"));
+                Assert.Equal("O", App.Serial("SN2002", "STATUS"));
 
                 Assert.Empty(App.Scan("DN5001"));
                 Assert.False(Ui.Get<Button>(f, "btnSave").Visible);
