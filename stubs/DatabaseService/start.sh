@@ -1,13 +1,14 @@
 #!/usr/bin/env bash
 # Starts the DatabaseService stand-in: MariaDB, the seed and procedures of lms.sql (loaded afresh), then the
-# stand-in server in the background (log: stubs/DatabaseService/server.log). Waits until it answers.
+# stand-in server in the background (log: stubs/DatabaseService/server.log, process id beside it in server.pid). Waits until it answers.
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
 service mariadb start >/dev/null
 mysql -u root < "$here/lms.sql"
-pkill -f 'DatabaseService.dll' || true
+[ -f "$here/server.pid" ] && kill "$(cat "$here/server.pid")" 2>/dev/null || true
 dotnet build "$here/DatabaseService.csproj" -v q -nologo >/dev/null
 nohup dotnet "$here/bin/Debug/net10.0/DatabaseService.dll" > "$here/server.log" 2>&1 &
+echo $! > "$here/server.pid"
 for i in $(seq 1 50); do
   curl -s -o /dev/null "http://127.0.0.1:${LMS_UPDATE_PORT:-7056}/PDA_SETUP/PDA_Version.xml" && exit 0
   sleep 0.2
