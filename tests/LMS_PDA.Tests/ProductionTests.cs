@@ -1,6 +1,7 @@
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using CALLAVIO.UserControls;
 using Xunit;
 
 namespace LMS_PDA.Tests
@@ -16,6 +17,13 @@ namespace LMS_PDA.Tests
                 Assert.Empty(App.Scan("SN8101"));
                 Assert.Equal("L1", App.Serial("SN8101", "LINE_CD"));
                 Assert.Contains("[SYS_COMM_0025]", App.Scan("SN8101").Single());
+
+                // INIT empties the list; entering and leaving the empty list keeps the screen open
+                App.Click(f, "btnSearch");
+                Assert.Empty(App.List(f).Rows);
+                Ui.Get<ucBcdList>(f, "ucBcdList").dataGrid.Focus();
+                Ui.Get<ComboBox>(f, "cboLine").Focus();
+                Assert.True(f.Visible);
 
                 App.Tick(f, "chkRSave");
                 Ui.Get<ComboBox>(f, "cboLine").SelectedValue = "L2";

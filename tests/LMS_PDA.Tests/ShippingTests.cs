@@ -109,7 +109,7 @@ namespace LMS_PDA.Tests
                 string pallet = App.Value("SELECT PLT_NO FROM LMS.PALLET WHERE DN_NO = 'DN4001'");
                 Assert.StartsWith("PL", pallet);
                 Assert.Equal("3", App.Value("SELECT COUNT(*) FROM LMS.SERIAL_MST WHERE PLT_NO = '" + pallet + "'"));
-                Assert.Null(App.List(f));
+                Assert.Empty(App.List(f).Rows);
             });
         }
 

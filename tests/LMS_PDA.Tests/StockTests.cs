@@ -72,9 +72,7 @@ namespace LMS_PDA.Tests
                 Assert.Contains("[SYS_PDA_0023]", App.Scan("X-AL2-01").Single());
                 Assert.Equal(new[] { "NG", "OK" }, App.Grid(f, "dgList").Rows.Cast<DataRow>().Select(r => (string)r["OK/NG"]));
                 Assert.Null(App.Value("SELECT INSP_USER FROM LMS.ALC_INSP WHERE SERIAL = 'SN9301'"));
-                // INIT after the save moves the focus off the emptied grid, which Mono's DataGrid answers with a
-                // NullReferenceException box; the inspection is recorded before that.
-                App.Scan("X-AL1-02");
+                Assert.Empty(App.Scan("X-AL1-02"));
                 Assert.Equal("admin", App.Value("SELECT INSP_USER FROM LMS.ALC_INSP WHERE SERIAL = 'SN9301'"));
                 Assert.Equal("", Ui.Get<Label>(f, "lblInfo").Text);
                 Assert.Contains("[SYS_SHIP_0052]", App.Enter(f, "txtPlt", "SN9301").Single());

@@ -437,7 +437,7 @@ namespace CALLAVIO.Forms.PDA
                 txtSerial.Text = "";
                 cboDnList.DataSource = null;
                 ucBcdList.InitGrid();
-                dgDN_list.DataSource = null;
+                dgDN_list.DataSource = new DataTable();
             }
             catch (Exception ex)
             {

@@ -317,7 +317,7 @@ namespace CALLAVIO.Forms.COM
                 ELVIVEX.SmartDevice.WCFClient.ReturnDataStructure rtReturnDataStructure = CallWCFService(fPage, sProcName, sParam, sValue);
                 if (rtReturnDataStructure == null)
                 {
-                    dGrid.DataSource = null;
+                    dGrid.DataSource = new DataTable();
                     return;
                 }
 
@@ -343,7 +343,7 @@ namespace CALLAVIO.Forms.COM
             {
                 if (dTable == null)
                 {
-                    dGrid.DataSource = null;
+                    dGrid.DataSource = new DataTable();
                     return;
                 }
 

@@ -124,7 +124,7 @@ namespace CALLAVIO.Forms.PDA
                 if (lblInfo.Text.Trim() == "")
                 {
                     mALCScanCnt = 0;
-                    dgList.DataSource = null;
+                    dgList.DataSource = new DataTable();
                     txtPlt.Text = sData;
                     GetPltInfo(sData); SetOKNG(OKNG.NONE);
                 }
@@ -302,7 +302,7 @@ namespace CALLAVIO.Forms.PDA
             SetOKNG(OKNG.NONE);
             lblInfo.Text = ""; txtPlt.Text = ""; txtALC.Text = "";
             mSAlcCd = ""; mALCScanCnt = 0; mProdInspQty = 0;
-            dgList.DataSource = null;
+            dgList.DataSource = new DataTable();
             txtPlt.Focus();
         }
 
