@@ -58,6 +58,9 @@ namespace LMS_PDA.Tests
                 Assert.Contains("[SYS_PDA_0006]", App.Click(f, "btnSave", "Yes").Single());
                 Assert.Null(App.Value("SELECT PLT_NO FROM LMS.PALLET WHERE PLT_NO = 'PL9002'"));
                 Assert.Equal("0", App.Value("SELECT COUNT(*) FROM LMS.SERIAL_MST WHERE PLT_NO = 'PL9002'"));
+                Assert.False(Ui.Get<CheckBox>(f, "chkAll").Checked);
+                Assert.True(Ui.Get<ucBcdList>(f, "ucBcdList").Enabled);
+                Assert.False(Ui.Get<Button>(f, "btnSave").Enabled);
             });
         }
 

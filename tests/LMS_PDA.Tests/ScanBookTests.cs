@@ -39,6 +39,7 @@ namespace LMS_PDA.Tests
                 Assert.Contains("[SYS_SHIP_0053]", App.Scan("SN7002").Single());
                 Assert.Contains("[SYS_COMM_0007]", App.Scan("SN0000").Single());
                 Assert.Single(App.List(f).Rows);
+                Assert.False(Ui.Get<ucBcdList>(f, "ucBcdList").btnDelete.Enabled);
             });
         }
 

@@ -42,7 +42,7 @@ namespace CALLAVIO.Forms.PDA {
                 ucBcdList.BcdInputEvent += new UserControls.ucBcdList.BcdInputEventHandler(ucBcdList_BcdInputEvent);
                 SetScanEvent(true);
                 SetLanguage(this);
-                chkRSave.Checked = true;
+                chkRSave.CheckState = CheckState.Checked;
                 btnSearch_Click(null, null);
                 chkRSave_CheckStateChanged(null, null);
             }

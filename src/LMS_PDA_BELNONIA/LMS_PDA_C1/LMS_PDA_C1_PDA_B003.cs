@@ -311,7 +311,7 @@ namespace CALLAVIO.Forms.PDA
 			try
 			{
 				this.lblInfo.Text = "";
-				this.chkAll.Checked = false;
+				this.chkAll.CheckState = CheckState.Unchecked;
 				this.ucBcdList.Init();
 			}
 			catch(Exception ex)

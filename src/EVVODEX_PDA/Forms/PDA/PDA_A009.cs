@@ -30,7 +30,7 @@ namespace CALLAVIO.Forms.PDA
                 }
 
                 ucBcdList.BcdDeleteEvent += new ucBcdList.ucBcdListDeleteEventHandler(ucBcdList_BcdDeleteEvent);
-                chkRSave.Checked = true;
+                chkRSave.CheckState = CheckState.Checked;
 
                 ucBcdList.BcdInputEvent += new ucBcdList.BcdInputEventHandler(ucBcdList_BcdInputEvent);
                 SetScanEvent(true);

@@ -64,7 +64,7 @@ namespace CALLAVIO.Forms.PDA
                 SetScanEvent(true);
                 this.SetLanguage(this);
 
-                chkRSave.Checked = true;
+                chkRSave.CheckState = CheckState.Checked;
                 btnSearch_Click(null, null);
                 chkRSave_CheckStateChanged(null, null);
             }

@@ -150,7 +150,7 @@ namespace CALLAVIO.Forms.PDA
             try
             {
                 lblInfo.Text = "";
-                chkAll.Checked = false;
+                chkAll.CheckState = CheckState.Unchecked;
                 ucBcdList.Init();
             }
             catch (Exception ex)

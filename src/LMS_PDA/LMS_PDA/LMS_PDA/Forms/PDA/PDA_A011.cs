@@ -230,7 +230,7 @@ namespace CALLAVIO.Forms.PDA
 
                 this.SetLanguage(this);
 
-                this.chkRSave.Checked = true;
+                this.chkRSave.CheckState = CheckState.Checked;
                 this.btnSearch_Click(null, null);
                 chkRSave_CheckStateChanged(null, null);
 
