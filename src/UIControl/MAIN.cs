@@ -833,6 +833,7 @@ namespace CALLAVIO.Forms.COM
                 cMenu.msFormParam = FormParam;
                 cMenu.Text = (sender as Button).Text;
                 cMenu.ShowDialog();
+                cMenu.Dispose();
 
             }
             catch (Exception ex)

@@ -136,6 +136,25 @@ namespace LMS_PDA.Tests
         }
 
         [Fact]
+        public void MenuScreens_AreDisposedOnClose_AndCollectingThemLeavesTheProgramRunning()
+        {
+            Ui.Run(() =>
+            {
+                using (MAIN main = App.LoggedIn())
+                {
+                    List<BASE> screens = new List<BASE>();
+                    foreach (string formCd in new[] { "PDA_A007", "PDA_D004", "PDA_C001", "PDA_A003" })
+                        App.InScreen(main, formCd, f => screens.Add(f));
+                    Assert.All(screens, f => Assert.True(f.IsDisposed));
+                    screens.Clear();
+                    GC.Collect();
+                    GC.WaitForPendingFinalizers();
+                    Assert.True(main.Visible);
+                }
+            });
+        }
+
+        [Fact]
         public void LogoutAndExit_AskFirst()
         {
             Ui.Run(() =>
