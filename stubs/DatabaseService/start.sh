@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Starts the DatabaseService stand-in: MariaDB, the seed and procedures of lms.sql (loaded afresh), then the
-# stand-in server in the background (log: stubs/DatabaseService/server.log, process id beside it in server.pid). Waits until it answers.
+# stand-in server in the background (log: stubs/DatabaseService/server.log, its process id in server.pid, which
+# the next start ends). Waits until it answers.
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
 service mariadb start >/dev/null
