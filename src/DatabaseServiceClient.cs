@@ -124,7 +124,7 @@ namespace ELVIVEX.SmartDevice.WCFClient
                 }
                 else
                 {
-                    output.ReturnInt = 0;
+                    output.ReturnInt = -1;
                     output.ReturnString = "Using the service authentication failure.";
                     output.ReturnDataSet = null;
                 }
@@ -157,7 +157,7 @@ namespace ELVIVEX.SmartDevice.WCFClient
                 }
                 else
                 {
-                    output.ReturnInt = 0;
+                    output.ReturnInt = -1;
                     output.ReturnString = "Using the service authentication failure.";
                     output.ReturnDataSet = null;
                 }
@@ -209,7 +209,7 @@ namespace ELVIVEX.SmartDevice.WCFClient
                 }
                 else
                 {
-                    output.ReturnInt = 0;
+                    output.ReturnInt = -1;
                     output.ReturnString = "Using the service authentication failure.";
                     output.ReturnDataSet = null;
                 }
@@ -269,7 +269,9 @@ namespace ELVIVEX.SmartDevice.WCFClient
                 message += tmp;
                 message += Protocol.ETX;
                 string msgReceive = "";
+                output.ReturnInt = -99;
                 bool tf = mClient.SendToReceive(message, out msgReceive);
+                output.ReturnString = msgReceive;
                 if (tf)
                 {
                     string[] ss = msgReceive.Replace(Protocol.STX, "").Replace(Protocol.ETX, "").Split(';');

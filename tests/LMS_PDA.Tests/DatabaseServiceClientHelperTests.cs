@@ -1,3 +1,5 @@
+using System.Net;
+using System.Net.Sockets;
 using ELVIVEX.SmartDevice.WCFClient;
 using Xunit;
 
@@ -29,6 +31,26 @@ namespace LMS_PDA.Tests
             Assert.Equal(-1, result.ReturnInt);
             Assert.Equal("Using the service authentication failure.", result.ReturnString);
             Assert.Null(result.ReturnDataSet);
+
+            // the other calls report the refusal with the same failure code
+            Assert.Equal(-1, helper.ExecuteProcNoReturnDataSet("PKGPDA_COMM.GET_INIT", 1).ReturnInt);
+            helper.Sql.Append("SELECT 1");
+            Assert.Equal(-1, helper.ExecuteQuery().ReturnInt);
+            Assert.Equal(-1, helper.ExecuteQueryReturnDataSet().ReturnInt);
+        }
+
+        [Fact]
+        public void ExecuteProc_SocketServerThatNeverAnswers_IsAFailure()
+        {
+            TcpListener server = new TcpListener(IPAddress.Loopback, 0);
+            server.Start();
+            try
+            {
+                DatabaseServiceClientHelper helper = App.Helper(ProtocolKind.Socket);
+                helper.DatabaseServiceSettings.Port = ((IPEndPoint)server.LocalEndpoint).Port;
+                Assert.True(helper.ExecuteProc("PKGPDA_COMM.GET_INIT").ReturnInt < 0);
+            }
+            finally { server.Stop(); }
         }
 
         [Fact]

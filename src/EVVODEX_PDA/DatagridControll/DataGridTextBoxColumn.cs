@@ -75,6 +75,11 @@ namespace CALLAVIO.Class
                 }
             }
             base.Paint(g, Bounds, Source, RowNum, BackBrush, ForeBrush, AlignToRight);
+            if (CheckCellColorEven != null)
+            {
+                BackBrush.Dispose();
+                ForeBrush.Dispose();
+            }
         }
     }
 

@@ -134,11 +134,13 @@ namespace ELVIVEX.SmartDevice.WCFClient
 				client.EndConnect(ar);
 				CommunicationStatusEventArgs e = new CommunicationStatusEventArgs(CommunicationStatusTypeEnum.Success, CommunicationWorkTypeEnum.Connect, string.Format("Socket connected to {0}", client.RemoteEndPoint.ToString()));
 				OnCommunicationStatusChange(e);
+				connectDone.Set();
 			} 
 			catch(Exception ex) 
 			{
 				CommunicationStatusEventArgs e = new CommunicationStatusEventArgs(CommunicationStatusTypeEnum.Error, CommunicationWorkTypeEnum.Connect, ex.ToString());
 				OnCommunicationStatusChange(e);
+				connectDone.Set();
 			}
 		}
 		/// <summary>
@@ -178,11 +180,13 @@ namespace ELVIVEX.SmartDevice.WCFClient
 
 				CommunicationStatusEventArgs e = new CommunicationStatusEventArgs(CommunicationStatusTypeEnum.Success, CommunicationWorkTypeEnum.Send, string.Format("Sent {0} bytes to server.", bytesSent));
 				OnCommunicationStatusChange(e);
+				sendDone.Set();
 			} 
 			catch(Exception ex) 
 			{
 				CommunicationStatusEventArgs e = new CommunicationStatusEventArgs(CommunicationStatusTypeEnum.Error, CommunicationWorkTypeEnum.Send, ex.ToString());
 				OnCommunicationStatusChange(e);
+				sendDone.Set();
 			}	
 		}
 		/// <summary>
@@ -308,6 +312,7 @@ namespace ELVIVEX.SmartDevice.WCFClient
 				}
 				else
 				{
+					client.Close();
 					flag = true;
 					_Receive = "-9;Server connection error";
 				}

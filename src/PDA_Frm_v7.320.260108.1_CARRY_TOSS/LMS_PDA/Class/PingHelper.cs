@@ -21,7 +21,7 @@ namespace CALLAVIO.Class
             public Byte Tos;
             public Byte Flags;
             public Byte OptionsSize;
-            public Byte OptionsData;
+            public IntPtr OptionsData;
         }
 
         [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Auto)]
@@ -32,7 +32,7 @@ namespace CALLAVIO.Class
             public Int32 RoundTripTime;
             public Int16 DataSize;
             public Int16 Reserved;
-            public Int16 DataPtr;
+            public IntPtr DataPtr;
             public ICMP_OPTIONS Options;
 
             [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 250)]

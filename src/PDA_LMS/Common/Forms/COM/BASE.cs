@@ -876,7 +876,7 @@ namespace CALLAVIO.Forms.COM
         ///
         public bool IsNumber(string sStr)
         {
-            bool bRtnValue=true;
+            bool bRtnValue = sStr.Length > 0;
             Char[] temp = sStr.ToCharArray();
 
             foreach(char c in temp)
@@ -935,9 +935,9 @@ namespace CALLAVIO.Forms.COM
         /// </summary>
         public string GetIP()
         {
-            IPHostEntry ipHost = Dns.GetHostEntry(Dns.GetHostName());
             try
             {
+                IPHostEntry ipHost = Dns.GetHostEntry(Dns.GetHostName());
                 string sRtnValue = string.Empty;
                 for (int i = 0; i < ipHost.AddressList.Length; i++)
                 {
