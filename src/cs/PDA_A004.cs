@@ -279,6 +279,7 @@ namespace CALLAVIO.Forms.PDA
                     object[] paramArray = { sData };
                     this.Invoke(new ScanEventCallBack(ScanDataProcessing), paramArray);
                 }
+                else ScanDataProcessing(sData);
             }
             catch (Exception f)
             {
@@ -375,7 +376,7 @@ namespace CALLAVIO.Forms.PDA
                 {
                     if (xr.ReturnInt == 0) //Check success
                     {
-                        if (xr.ReturnDataSet.Tables.Count > 0) //Check code
+                        if (xr.ReturnDataSet.Tables.Count > 0 && xr.ReturnDataSet.Tables[0].Rows.Count > 0) //Check code
                         {                            
                             if (xr.ReturnDataSet.Tables[0].Rows[0]["IC_END_YN"].ToString()=="N")
                             {

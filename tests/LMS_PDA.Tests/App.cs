@@ -121,6 +121,13 @@ namespace LMS_PDA.Tests
             }, answers);
         }
 
+        /// <summary>Presses the scanner's trigger key on the screen.</summary>
+        public static List<string> Trigger(Form form)
+        {
+            return Ui.Boxes(() => typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Invoke(form, new object[] { new KeyEventArgs((Keys)154) }));
+        }
+
         public static List<string> Click(Form form, string button, params string[] answers)
         {
             return Ui.Boxes(() => Ui.Get<Button>(form, button).PerformClick(), answers);

@@ -36,9 +36,11 @@ namespace LMS_PDA.Tests
                 Assert.Equal("SN7101", App.List(f).Rows[0]["SERIAL"]);
                 Assert.Equal("S RTN", App.Serial("SN7101", "CONCAT(STATUS, ' ', WHS_CD)"));
                 Assert.Equal("OEM_RTN", App.Value("SELECT TXN_CD FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN7101'"));
+                Assert.Empty(App.Enter(Ui.Get<ucBcdList>(f, "ucBcdList"), "txtBcd", "SN7102"));
+                Assert.Equal("S RTN", App.Serial("SN7102", "CONCAT(STATUS, ' ', WHS_CD)"));
                 Assert.Contains("[SYS_SHIP_0053]", App.Scan("SN7002").Single());
                 Assert.Contains("[SYS_COMM_0007]", App.Scan("SN0000").Single());
-                Assert.Single(App.List(f).Rows);
+                Assert.Equal(2, App.List(f).Rows.Count);
                 Assert.False(Ui.Get<ucBcdList>(f, "ucBcdList").btnDelete.Enabled);
             });
         }

@@ -1,6 +1,7 @@
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using CALLAVIO.Forms.COM;
 using CALLAVIO.UserControls;
 using Xunit;
 
@@ -67,6 +68,11 @@ namespace LMS_PDA.Tests
                 Assert.Empty(App.Scan("DN5001"));
                 Assert.False(Ui.Get<Button>(f, "btnSave").Visible);
                 Assert.Contains("[SYS_SHIP_0012]", App.Scan("DN0000").Single());
+
+                // the trigger key looks up the DN typed in the box
+                Ui.Get<TextBox>(f, "txtOrder").Text = "DN5001";
+                Assert.Empty(App.Trigger(f));
+                Assert.StartsWith("DN : DN5001", Ui.Get<Label>(f, "lblInfo").Text);
             });
         }
 
@@ -81,6 +87,12 @@ namespace LMS_PDA.Tests
                 Assert.Contains("[SYS_SHIP_0012]", App.Enter(f, "txtOrder", "DN1001").Single());
                 Assert.Empty(App.Enter(f, "txtOrder", "DN3001"));
                 Assert.Equal(2, App.Grid(f, "dgDN_list").Rows.Count);
+
+                // another truck drops the DN loaded for the first
+                cboTruck.SelectedValue = "CAR01";
+                Assert.Contains("[SYS_COMM_0024]", App.Click(f, "btnSave").Single());
+                cboTruck.SelectedValue = "CAR02";
+                Assert.Empty(App.Enter(f, "txtOrder", "DN3001"));
                 Assert.Contains("[SYS_PDA_0010]", App.Click(f, "btnSave", "Yes").Single());
                 Assert.Equal("E", App.Value("SELECT STATUS FROM LMS.DN WHERE DN_NO = 'DN3001'"));
                 Assert.DoesNotContain("CAR02", ((DataTable)cboTruck.DataSource).Rows.Cast<DataRow>().Select(r => (string)r["VAL"]));
@@ -97,6 +109,15 @@ namespace LMS_PDA.Tests
                     ((DataTable)Ui.Get<ComboBox>(f, "cboDnList").DataSource).Rows.Cast<DataRow>().Select(r => (string)r["VAL"]));
                 Assert.Equal(new[] { "P-100", "P-300" }, App.Grid(f, "dgDN_list").Rows.Cast<DataRow>().Select(r => (string)r["PART_NO"]));
 
+                // a serial taken off the list is taken off its part's count; another DN starts an empty list
+                Assert.Empty(App.Scan("SN4001"));
+                Ui.Boxes(() => Ui.Get<ucBcdList>(f, "ucBcdList").btnDelete.PerformClick());
+                Assert.Equal("0", App.Grid(f, "dgDN_list").Rows[0]["QTY"].ToString());
+                Assert.Empty(App.Scan("SN4001"));
+                ComboBox cboDnList = Ui.Get<ComboBox>(f, "cboDnList");
+                cboDnList.SelectedValue = "DN4002";
+                Assert.Empty(App.List(f).Rows);
+                cboDnList.SelectedValue = "DN4001";
                 Assert.Empty(App.Scan("SN4001"));
                 Assert.Empty(App.Scan("SN4002"));
                 Assert.Contains("[SYS_PDA_0020]", App.Click(f, "btnSave", "Yes").Last());
@@ -110,6 +131,23 @@ namespace LMS_PDA.Tests
                 Assert.StartsWith("PL", pallet);
                 Assert.Equal("3", App.Value("SELECT COUNT(*) FROM LMS.SERIAL_MST WHERE PLT_NO = '" + pallet + "'"));
                 Assert.Empty(App.List(f).Rows);
+            });
+        }
+
+        [Fact]
+        public void ReadRole_LeavesDeleteAndSaveLocked()
+        {
+            Ui.Run(() =>
+            {
+                using (MAIN main = App.LoggedIn("viewer"))
+                {
+                    App.InScreen(main, "PDA_A001", f =>
+                    {
+                        Assert.Empty(App.Enter(f, "txtOrder", "DN5001"));
+                        Assert.False(Ui.Get<ucBcdList>(f, "ucBcdList").btnDelete.Visible);
+                    });
+                    App.InScreen(main, "PDA_A008", f => Assert.False(Ui.Get<Button>(f, "button1").Enabled));
+                }
             });
         }
 

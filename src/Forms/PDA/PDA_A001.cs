@@ -495,7 +495,7 @@ namespace CALLAVIO.Forms.PDA
 			{
 				if (e.KeyValue == 154 || e.KeyValue == 152 || e.KeyValue == 153 || e.KeyValue == 155)
 				{
-					ScanEvent(txtOrder.Text);
+					GetOrderInfo();
 				}
 			}
 			catch (System.Exception err)
@@ -517,7 +517,7 @@ namespace CALLAVIO.Forms.PDA
 																				   CALLAVIO.Class.clsVal.sPlant,
 																				   txtOrder.Text,
 																				   ""});
-				if (rDataStructure.ReturnDataSet.Tables.Count > 0)
+				if (rDataStructure != null && rDataStructure.ReturnDataSet.Tables.Count > 0 && rDataStructure.ReturnDataSet.Tables[0].Rows.Count > 0)
 				{
 					if (rDataStructure.ReturnDataSet.Tables[0].Rows[0]["IC_END_YN"] + "" == "Y")
 					{
@@ -528,7 +528,7 @@ namespace CALLAVIO.Forms.PDA
 					else
 					{
 						btnSave.Visible = true;
-						ucBcdList.btnDelete.Visible = true;
+						ucBcdList.btnDelete.Visible = msFormRole == "W";
 						ucBcdList.ShowBtnPanel();
 					}
 					string _DispLine = "";

@@ -95,6 +95,7 @@ namespace CALLAVIO.Forms.PDA
                 msDnNo = "";
                 txtOrder.Text = "";
                 lblInfo.Text = "";
+                SetDataGrid(this, ref dgDN_list, null, null);
                 if ((cboTruck.SelectedValue + "") != "")
                 {
                     msCarNo = cboTruck.SelectedValue + "";

@@ -54,8 +54,11 @@ namespace CALLAVIO.Forms.PDA
         {
             int iCurrentRow = dg.CurrentRowIndex;
             int iRowCount = GetDataGridRowCount(dg);
-            if (iRowCount == 0 || iCurrentRow < 0 || iCurrentRow > iRowCount) return;
+            if (iRowCount == 0 || iCurrentRow < 0 || iCurrentRow >= iRowCount) return;
 
+            DataRow bcdRow = (dg.DataSource as DataTable).Rows[iCurrentRow];
+            DataRow[] rows = (dgDN_list.DataSource as DataTable).Select(string.Format("PART_NO = '{0}'", bcdRow["PART_NO"] + ""));
+            if (rows.Length > 0) rows[0]["QTY"] = int.Parse(rows[0]["QTY"] + "") - int.Parse(bcdRow["QTY"] + "");
             (dg.DataSource as DataTable).Rows.RemoveAt(iCurrentRow);
         }
         
@@ -310,9 +313,10 @@ namespace CALLAVIO.Forms.PDA
                     new string[] { clsVal.sPlant, cboDnList.SelectedValue + "" });
 
 
-                if (ret.ReturnDataSet.Tables.Count > 0)
+                if (ret != null && ret.ReturnDataSet.Tables.Count > 0)
                 {
                     _dnNO = cboDnList.SelectedValue + "";
+                    ucBcdList.InitGrid();
                     SetDataGrid(this, ref dgDN_list, ret.ReturnDataSet.Tables[0],
                         "80,50,40,40,40");
                     this.dgDN_list.RowHeadersVisible = false;
@@ -435,6 +439,7 @@ namespace CALLAVIO.Forms.PDA
             {
                 _dnNO = "";
                 txtSerial.Text = "";
+                btnSave.Visible = true;
                 cboDnList.DataSource = null;
                 ucBcdList.InitGrid();
                 dgDN_list.DataSource = new DataTable();

@@ -57,7 +57,7 @@ namespace CALLAVIO.Forms.PDA
         {
             try
             {
-                AddBcdList(sData);
+                if (AddBcdList(sData) && chkRSave.Checked) setRSave(sData);
             }
             catch (Exception ex)
             {

@@ -405,7 +405,7 @@ namespace CALLAVIO.Forms.PDA
         private bool AddBcdList(string sData)
         //===============================================================================
         {
-            bool bReturn = true;
+            bool bReturn = false;
             
             ReturnDataStructure RDS;
             string sMsg;

@@ -52,6 +52,7 @@ namespace CALLAVIO.Forms.PDA
                 if (msFormRole != "W")
                 {
                     btnSave.Enabled = false;
+                    button1.Enabled = false;
                     ucBcdList.btnDelete.Visible = false;
                 }
 
@@ -364,7 +365,7 @@ namespace CALLAVIO.Forms.PDA
 
         private void chkRSave_CheckStateChanged(object sender, EventArgs e)
         {
-            ucBcdList.btnDelete.Enabled = btnSave.Enabled = !chkRSave.Checked;
+            ucBcdList.btnDelete.Enabled = btnSave.Enabled = !chkRSave.Checked && msFormRole == "W";
             ucBcdList.Init();
             btnSearch_Click(null, null);
         }

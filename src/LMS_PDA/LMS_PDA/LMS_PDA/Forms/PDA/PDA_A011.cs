@@ -303,7 +303,7 @@ namespace CALLAVIO.Forms.PDA
                 SetComboBox(this, this.cboCUST, "PKGSYS_SFP.GET_CUST"
                     , new string[2] { "A_PURYN", "A_SALEYN" }
                     , new string[2] { "Y", "N" });
-                SetComboBox(this, this.cboCUST, "PKGPDA_COMM.GET_WHS"
+                SetComboBox(this, this.cboWHS, "PKGPDA_COMM.GET_WHS"
                    , new string[1] { "A_PLANT" }
                    , new string[1] { clsVal.sPlant });
 
@@ -419,7 +419,7 @@ namespace CALLAVIO.Forms.PDA
         /// <returns></returns>
         private bool AddBcdList(string sData)
         {
-            bool ff = true;
+            bool ff = false;
 
             try
             {
