@@ -1,6 +1,7 @@
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using CALLAVIO.Forms.COM;
 using CALLAVIO.UserControls;
 using Xunit;
 
@@ -46,7 +47,9 @@ namespace LMS_PDA.Tests
                 Assert.Empty(App.Scan("SN8201"));
                 Assert.Equal("CKD", App.Serial("SN8201", "LINE_CD"));
                 Assert.Equal("CKD", App.Value("SELECT TXN_CD FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN8201'"));
-                Assert.Equal(new[] { "[SYS_COMM_0007]", "[SYS_INV_0002]" }, App.Scan("SN3001").Select(b => b.Substring(0, b.IndexOf(']') + 1)));
+                Assert.Contains("[SYS_COMM_0007]", App.Scan("SN3001").Single());
+                Assert.Contains("[SYS_COMM_0025]", App.Scan("SN8201").Single());
+                Assert.Equal("1", App.Value("SELECT COUNT(*) FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN8201'"));
 
                 App.Tick(f, "chkRSave");
                 Assert.Empty(App.Scan("SN8202"));
@@ -67,6 +70,8 @@ namespace LMS_PDA.Tests
                 cboWhs.SelectedValue = "W02";
                 Assert.Empty(App.Scan("SN8001"));
                 Assert.Equal("S W02", App.Serial("SN8001", "CONCAT(STATUS, ' ', WHS_CD)"));
+                Assert.Empty(App.Enter(Ui.Get<ucBcdList>(f, "ucBcdList"), "txtBcd", "SN8008"));
+                Assert.Equal("S W02", App.Serial("SN8008", "CONCAT(STATUS, ' ', WHS_CD)"));
                 Assert.Contains("[SYS_PRC_0010]", App.Scan("SN8101").Single());
 
                 App.Tick(f, "chkRSave");
@@ -109,6 +114,8 @@ namespace LMS_PDA.Tests
                 Assert.Empty(App.Scan("SN8301"));
                 Assert.Equal("W02", App.Serial("SN8301", "WHS_CD"));
                 Assert.Equal("T9090", App.Value("SELECT TXN_CD FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN8301'"));
+                Assert.Empty(App.Enter(Ui.Get<ucBcdList>(f, "ucBcdList"), "txtBcd", "SN8304"));
+                Assert.Equal("W02", App.Serial("SN8304", "WHS_CD"));
                 Assert.Contains("[SYS_INV_0002]", App.Scan("SN8007").Single());
 
                 App.Tick(f, "chkRSave");
@@ -117,6 +124,24 @@ namespace LMS_PDA.Tests
                 Ui.Get<ComboBox>(f, "cboWhs").SelectedValue = "PWH";
                 Assert.Contains("[SYS_INV_0008]", App.Click(f, "btnSave", "Yes").Single());
                 Assert.Equal("PWH PWH", App.Value("SELECT GROUP_CONCAT(WHS_CD SEPARATOR ' ') FROM LMS.SERIAL_MST WHERE SERIAL IN ('SN8302', 'SN8303')"));
+            });
+        }
+
+        [Fact]
+        public void ReadRole_ScansWithoutSaving_AndKeepsSaveLocked()
+        {
+            Ui.Run(() =>
+            {
+                using (MAIN main = App.LoggedIn("viewer"))
+                    foreach (string screen in new[] { "PDA_C001", "PDA_C003", "PDA_D002", "PDA_D003", "PDA_D010" })
+                        App.InScreen(main, screen, f =>
+                        {
+                            if (screen.StartsWith("PDA_D")) Ui.Get<ComboBox>(f, "cboWhs").SelectedValue = "W01";
+                            Assert.Empty(App.Scan(screen == "PDA_D002" || screen == "PDA_D010" ? "SN8402" : "SN8401"));
+                            Assert.Equal("0", App.Value("SELECT COUNT(*) FROM LMS.SERIAL_HIST WHERE TXN_USER = 'viewer'"));
+                            App.Tick(f, "chkRSave");
+                            Assert.False(Ui.Get<Button>(f, "btnSave").Enabled, screen);
+                        });
             });
         }
     }

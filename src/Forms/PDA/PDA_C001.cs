@@ -55,7 +55,7 @@ namespace CALLAVIO.Forms.PDA {
             (dg.DataSource as DataTable).Rows.RemoveAt(i);
         }
         private void ucBcdList_BcdInputEvent(string sData) {
-            try { AddBcdList(sData); }
+            try { if (AddBcdList(sData) && chkRSave.Checked) setRSave(sData); }
             catch (System.Exception ex) { ShowMessage(2, ex.Message); }
         }
 
@@ -136,6 +136,7 @@ namespace CALLAVIO.Forms.PDA {
         }
         private void setRSave(string sData)
         {
+            if (msFormRole != "W") return;
             try
             {
                 // 정상
@@ -218,7 +219,7 @@ namespace CALLAVIO.Forms.PDA {
 
         private bool AddBcdList(string sData)
         {
-            bool bReturn = true;
+            bool bReturn = false;
             try
             {
                 if (ucBcdList.ExistItem(sData))
@@ -279,7 +280,7 @@ namespace CALLAVIO.Forms.PDA {
         # endregion
 
         private void chkRSave_CheckStateChanged(object sender, System.EventArgs e) {
-           ucBcdList.btnDelete.Enabled=btnSave.Enabled = !chkRSave.Checked;
+           ucBcdList.btnDelete.Enabled=btnSave.Enabled = !chkRSave.Checked && msFormRole == "W";
            ucBcdList.Init();
            btnSearch_Click(null, null);
         }

@@ -86,7 +86,7 @@ namespace CALLAVIO.Forms.PDA
 		{
 			try
 			{
-				AddBcdList(sData);
+				if (AddBcdList(sData) && chkRSave.Checked) setRSave(sData);
 			}
 			catch (Exception ex)
 			{
@@ -230,6 +230,7 @@ namespace CALLAVIO.Forms.PDA
 		//실시간저장
 		private void setRSave(string sData)
 		{
+			if (this.msFormRole != "W") return;
 			try
 			{
 				DataTable dtBcdList = new DataTable();
@@ -424,7 +425,7 @@ namespace CALLAVIO.Forms.PDA
 		private void chkRSave_CheckStateChanged(object sender, EventArgs e)
 		{
 			
-			this.ucBcdList.btnDelete.Enabled = this.btnSave.Enabled = !chkRSave.Checked;
+			this.ucBcdList.btnDelete.Enabled = this.btnSave.Enabled = !chkRSave.Checked && this.msFormRole == "W";
 			this.ucBcdList.Init();
 			this.btnSearch_Click(null, null);
 

@@ -214,7 +214,7 @@ namespace CALLAVIO.Forms.PDA
         {
             try
             {
-                AddBcdList(sData);
+                if (AddBcdList(sData) && chkRSave.Checked) setRSave(sData);
             }
             catch (Exception ex)
             {
@@ -410,6 +410,7 @@ namespace CALLAVIO.Forms.PDA
 
         private void setRSave(string sData)
         {
+            if (msFormRole != "W") return;
             try
             {
                 DataTable dtSerial = new DataTable();
@@ -556,7 +557,7 @@ namespace CALLAVIO.Forms.PDA
 
         private void chkRSave_CheckStateChanged_1(object sender, EventArgs e)
         {
-            ucBcdList.btnDelete.Enabled = btnSave.Enabled = !chkRSave.Checked;
+            ucBcdList.btnDelete.Enabled = btnSave.Enabled = !chkRSave.Checked && msFormRole == "W";
 
             ucBcdList.Init();
                            btnSearch_Click(null, null);

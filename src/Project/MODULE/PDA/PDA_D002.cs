@@ -259,7 +259,7 @@ namespace CALLAVIO.Forms.PDA
         {
             try
             {
-                this.AddBcdList(sData);
+                if (this.AddBcdList(sData) && this.chkRSave.Checked) setRSave(sData);
             }
             catch (Exception exception)
             {
@@ -290,6 +290,7 @@ namespace CALLAVIO.Forms.PDA
 
         private void setRSave(string sData)
         {
+            if (this.msFormRole != "W") return;
             try
             {
                 DataTable dt = new DataTable();
@@ -470,7 +471,7 @@ namespace CALLAVIO.Forms.PDA
 
         private void chkRSave_CheckStateChanged_1(object sender, EventArgs e)
         {
-            this.ucBcdList.btnDelete.Enabled = this.btnSave.Enabled = !this.chkRSave.Checked;
+            this.ucBcdList.btnDelete.Enabled = this.btnSave.Enabled = !this.chkRSave.Checked && this.msFormRole == "W";
             this.ucBcdList.Init();
             this.btnSearch_Click(null, null);
         }

@@ -85,7 +85,7 @@ namespace CALLAVIO.Forms.PDA
 			try
 			{
 
-				AddBcdList(sData);
+				if (AddBcdList(sData) && chkRSave.Checked) setRSave(sData);
 			}
 			catch(Exception err)
 			{
@@ -262,9 +262,9 @@ namespace CALLAVIO.Forms.PDA
 				SetScanEvent(false);
 
                 ucBcdList.Bcd = sData;
-                AddBcdList(sData);
+                bool bAdd = AddBcdList(sData);
 
-                if (chkRSave.Checked)
+                if (chkRSave.Checked && bAdd)
                 {
                     setRSave(sData);
                 }
@@ -281,6 +281,7 @@ namespace CALLAVIO.Forms.PDA
 
         private void setRSave(string sData)
         {
+            if (msFormRole != "W") return;
             try
             {
                 DataTable dt = new DataTable();
@@ -363,7 +364,7 @@ namespace CALLAVIO.Forms.PDA
         #endregion 공통 메소드(스캔 이벤트 및 키보드 이벤트 설정, 비우지 마시오 ~!!)
 
 		#region 
-		private void AddBcdList(string sData)
+		private bool AddBcdList(string sData)
 		{
 			try
 			{
@@ -384,7 +385,7 @@ namespace CALLAVIO.Forms.PDA
 
 					Application.DoEvents();
 					ucBcdList.dataGrid.Refresh();
-					return;
+					return false;
 				}
 
 				string sSP  = "PKGPDA_PROC.GET_PROC_SERIAL";
@@ -404,6 +405,7 @@ namespace CALLAVIO.Forms.PDA
 						lblInfo.Text = sPing;
 
 						ucBcdList.AddItem(rd.ReturnDataSet.Tables[1], rd.ReturnString);
+						return true;
 					}
 					else if(rd.ReturnInt == 1)
 					{
@@ -412,7 +414,7 @@ namespace CALLAVIO.Forms.PDA
 					else
 					{
 						ShowMessage(-1, rd.ReturnString);
-						return;
+						return false;
 					}
 				}
 			}
@@ -420,13 +422,14 @@ namespace CALLAVIO.Forms.PDA
 			{
 				ShowMessage(2, err.Message);
 			}
+			return false;
 		}
 
         #endregion
 
         private void chkRSave_CheckStateChanged_1(object sender, EventArgs e)
         {
-            ucBcdList.btnDelete.Enabled = btnSave.Enabled = !chkRSave.Checked;
+            ucBcdList.btnDelete.Enabled = btnSave.Enabled = !chkRSave.Checked && msFormRole == "W";
 
             ucBcdList.Init();
 
