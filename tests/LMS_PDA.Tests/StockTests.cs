@@ -1,6 +1,8 @@
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using CALLAVIO.Forms.COM;
+using CALLAVIO.UserControls;
 using Xunit;
 
 namespace LMS_PDA.Tests
@@ -48,6 +50,8 @@ namespace LMS_PDA.Tests
                 Assert.Empty(App.Scan("SN9201"));
                 Assert.Equal("O", App.Serial("SN9201", "STATUS"));
                 Assert.Equal("D10", App.Value("SELECT REMARKS FROM LMS.SERIAL_HIST WHERE SERIAL = 'SN9201' AND TXN_CD = 'OTHER_OUT'"));
+                Assert.Empty(App.Enter(Ui.Get<ucBcdList>(f, "ucBcdList"), "txtBcd", "SN9204"));
+                Assert.Equal("O", App.Serial("SN9204", "STATUS"));
                 cboOutDept.SelectedIndex = -1;
                 Assert.Contains("[SYS_INV_0010]", App.Scan("SN9202").Single());
 
@@ -62,13 +66,29 @@ namespace LMS_PDA.Tests
         }
 
         [Fact]
+        public void D008_ReadRoleScansWithoutIssuing_AndKeepsSaveLocked()
+        {
+            Ui.Run(() =>
+            {
+                using (MAIN main = App.LoggedIn("viewer"))
+                    App.InScreen(main, "PDA_D008", f =>
+                    {
+                        Assert.Empty(App.Scan("SN8401"));
+                        Assert.Equal("S", App.Serial("SN8401", "STATUS"));
+                        App.Tick(f, "chkRSave");
+                        Assert.False(Ui.Get<Button>(f, "btnSave").Enabled);
+                    });
+            });
+        }
+
+        [Fact]
         public void D009_RecordsInspectionOnceEnoughAlcLabelsMatch()
         {
             App.Screen("PDA_D009", f =>
             {
                 Assert.Empty(App.Enter(f, "txtPlt", "SN9301"));
                 Assert.Contains("CHECKS : 2", Ui.Get<Label>(f, "lblInfo").Text);
-                Assert.Empty(App.Scan("X-AL1-01"));
+                Assert.Empty(App.Enter(f, "txtALC", "X-AL1-01"));
                 Assert.Contains("[SYS_PDA_0023]", App.Scan("X-AL2-01").Single());
                 Assert.Equal(new[] { "NG", "OK" }, App.Grid(f, "dgList").Rows.Cast<DataRow>().Select(r => (string)r["OK/NG"]));
                 Assert.Null(App.Value("SELECT INSP_USER FROM LMS.ALC_INSP WHERE SERIAL = 'SN9301'"));

@@ -60,7 +60,7 @@ namespace CALLAVIO.Forms.PDA
             try
             {
                 // check 중복 
-                AddBcdList(sData);
+                if (AddBcdList(sData) && chkRSave.Checked) setRSave(sData);
             
             }
             catch (Exception ex)
@@ -187,6 +187,7 @@ namespace CALLAVIO.Forms.PDA
 
         private void setRSave(string sData)
         {
+            if (msFormRole != "W") return;
 
             try
             {
@@ -362,7 +363,7 @@ namespace CALLAVIO.Forms.PDA
 
         private void chkRSave_CheckStateChanged(object sender, EventArgs e)
         {
-            ucBcdList.btnDelete.Enabled = btnSave.Enabled = (chkRSave.Checked == true ? false : true);
+            ucBcdList.btnDelete.Enabled = btnSave.Enabled = (chkRSave.Checked == true ? false : true) && msFormRole == "W";
             ucBcdList.Init();
             btnSearch_Click(null, null);
         }

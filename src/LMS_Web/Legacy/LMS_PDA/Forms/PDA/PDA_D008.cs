@@ -139,6 +139,7 @@ namespace CALLAVIO.Forms.PDA
                     {
                         mALCScanCnt++;
                         sOKNG = "OK";
+                        SetOKNG(OKNG.OK);
                         dt.Rows.Add(sData, sOKNG); dt.AcceptChanges();
                         AddItem(dt, "200,100");
                         if (mALCScanCnt >= mProdInspQty)
@@ -147,6 +148,7 @@ namespace CALLAVIO.Forms.PDA
                     else
                     {
                         sOKNG = "NG";
+                        SetOKNG(OKNG.NG);
                         dt.Rows.Add(sData, sOKNG); dt.AcceptChanges();
                         AddItem(dt, "200,100");
                         ShowMessage(MsgCode.EXCEPTION_MESSAGE, "SYS_PDA_0023");
@@ -314,7 +316,7 @@ namespace CALLAVIO.Forms.PDA
                 {
                     if (lblInfo.Text.Trim() != "")
                     {
-                        SetInsp(txtALC.Text);
+                        ScanDataProcessing(txtALC.Text);
                     }
                 }
             }
