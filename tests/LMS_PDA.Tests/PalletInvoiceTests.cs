@@ -1,6 +1,7 @@
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
+using CALLAVIO.Forms.COM;
 using CALLAVIO.UserControls;
 using Xunit;
 
@@ -75,6 +76,8 @@ namespace LMS_PDA.Tests
                 Assert.Empty(App.Enter(list, "txtBcd", "SN5103"));
                 Assert.Equal("PL9003", App.Serial("SN5103", "PLT_NO"));
                 Assert.Contains("[SYS_PDA_0024]", App.Scan("SN6201").Single());
+                Assert.Empty(App.Trigger(f));
+                Assert.Equal(3, App.List(f).Rows.Count);
 
                 App.Select(list.dataGrid, "SERIAL", "SN5101");
                 Assert.Empty(Ui.Boxes(() => list.btnDelete.PerformClick()));
@@ -112,6 +115,20 @@ namespace LMS_PDA.Tests
                 Assert.Contains("[SYS_SHIP_0009]", App.Click(f, "btnSave", "Yes").Single());
                 Assert.Equal("C", App.Value("SELECT STATUS FROM LMS.INVOICE WHERE INVC_NO = 'IV1001'"));
                 Assert.Equal("PWH", App.Serial("SN6005", "WHS_CD"));
+            });
+        }
+
+        [Fact]
+        public void B001_ReadRoleLeavesDeleteHidden()
+        {
+            Ui.Run(() =>
+            {
+                using (MAIN main = App.LoggedIn("viewer"))
+                    App.InScreen(main, "PDA_B001", f =>
+                    {
+                        Assert.Empty(App.Enter(f, "txtInvc", "IV2002"));
+                        Assert.False(Ui.Get<ucBcdList>(f, "ucBcdList").btnDelete.Visible);
+                    });
             });
         }
 

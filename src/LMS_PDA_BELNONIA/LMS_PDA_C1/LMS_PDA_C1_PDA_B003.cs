@@ -494,7 +494,7 @@ namespace CALLAVIO.Forms.PDA
 			{
 				if(e.KeyValue == 154 || e.KeyValue == 152 || e.KeyValue == 153 || e.KeyValue == 155)
 				{
-					ScanEvent(txtPlt.Text);
+					GetPltInfo();
 				}
 			}
 			catch(Exception ex)

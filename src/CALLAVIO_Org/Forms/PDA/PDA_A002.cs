@@ -343,6 +343,7 @@ namespace CALLAVIO.Forms.PDA
 
                 txtSerial.Text = "";
                 lblInfo.Text = "";
+                btnSave.Visible = true;
 
                 ucBcdList.InitGrid();
 

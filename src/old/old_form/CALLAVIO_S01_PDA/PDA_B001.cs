@@ -317,7 +317,7 @@ namespace CALLAVIO.Forms.PDA
                  || e.KeyValue == 153
                  || e.KeyValue == 155)
                 {
-                    ScanEvent(txtInvc.Text);
+                    GetInvcInfo();
                 }
             }
             catch (Exception ex)
@@ -339,7 +339,7 @@ namespace CALLAVIO.Forms.PDA
 
                 ELVIVEX.SmartDevice.WCFClient.ReturnDataStructure dsReturn = CallWCFService(this, sFunc, vInput, vData);
 
-                if (dsReturn.ReturnDataSet.Tables.Count > 0 && dsReturn.ReturnDataSet.Tables[0].Rows.Count > 0)
+                if (dsReturn != null && dsReturn.ReturnDataSet.Tables.Count > 0 && dsReturn.ReturnDataSet.Tables[0].Rows.Count > 0)
                 {
                     if (dsReturn.ReturnDataSet.Tables[0].Rows[0]["END_YN"].ToString() == "Y")
                     {
@@ -350,7 +350,7 @@ namespace CALLAVIO.Forms.PDA
                     else
                     {
                         btnSave.Visible = true;
-                        ucBcdList.btnDelete.Visible = true;
+                        ucBcdList.btnDelete.Visible = msFormRole == "W";
 
                         ucBcdList.ShowBtnPanel();
                     }
