@@ -147,8 +147,17 @@ namespace LMS_PDA.Tests
                         Assert.False(Ui.Get<ucBcdList>(f, "ucBcdList").btnDelete.Visible);
                     });
                     App.InScreen(main, "PDA_A008", f => Assert.False(Ui.Get<Button>(f, "button1").Enabled));
+                    App.InScreen(main, "PDA_A009", f => App.Scan("SN7302"));
+                    App.InScreen(main, "PDA_A011", f => App.Scan("SN7302"));
+                    App.InScreen(main, "PDA_A010", f =>
+                    {
+                        Ui.Get<ComboBox>(f, "cboLT").SelectedValue = "LT01";
+                        App.Scan("SN7203");
+                    });
                 }
             });
+            Assert.Equal("O", App.Serial("SN7302", "STATUS"));
+            Assert.Null(App.Value("SELECT DN_NO FROM LMS.DN_SERIAL WHERE SERIAL = 'SN7203'"));
         }
 
         [Fact]

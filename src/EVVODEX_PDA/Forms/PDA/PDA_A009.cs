@@ -142,6 +142,7 @@ namespace CALLAVIO.Forms.PDA
 
         private void setRSave(string sData)
         {
+            if (msFormRole != "W") return;
             try
             {
                 DataTable dt = new DataTable();

@@ -433,6 +433,7 @@ namespace CALLAVIO.Forms.PDA
                     return false;
                 }
 
+                if (this.msFormRole != "W") return false;
                 RDS = CallWCFService(this, "PKGSYS_SFP.PUT_SHIPPING", new string[] { "A_PLANT", "A_PCNO", "A_LT", "A_SERIAL", "A_USER" }, new object[] { CALLAVIO.Class.clsVal.sPlant, CALLAVIO.Class.clsVal.sPCNO, this.cboLT.SelectedValue + "", sData, CALLAVIO.Class.clsVal.sUserId });
 
                 if (RDS != null)

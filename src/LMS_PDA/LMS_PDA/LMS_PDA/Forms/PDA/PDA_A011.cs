@@ -457,6 +457,7 @@ namespace CALLAVIO.Forms.PDA
                 "A_USER" };
 
                 string[] arrVALUE = new string[4] { clsVal.sPlant, clsVal.sPCNO, sData, clsVal.sUserId };
+                if (msFormRole != "W") return false;
                 ReturnDataStructure dsReturnValue = CallWCFService(this, SPNAME, arrPARAM, arrVALUE, 2);
 
                 #region wcf
