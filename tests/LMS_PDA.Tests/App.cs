@@ -60,11 +60,11 @@ namespace LMS_PDA.Tests
         }
 
         /// <summary>On the UI thread: logs in, opens the screen from the menu and runs the body in it.</summary>
-        public static void Screen(string formCd, Action<BASE> body)
+        public static void Screen(string formCd, Action<BASE> body, string user = "admin")
         {
             Ui.Run(() =>
             {
-                using (MAIN main = LoggedIn())
+                using (MAIN main = LoggedIn(user))
                     InScreen(main, formCd, body);
             });
         }

@@ -1,7 +1,6 @@
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using CALLAVIO.Forms.COM;
 using CALLAVIO.UserControls;
 using Xunit;
 
@@ -121,15 +120,11 @@ namespace LMS_PDA.Tests
         [Fact]
         public void B001_ReadRoleLeavesDeleteHidden()
         {
-            Ui.Run(() =>
+            App.Screen("PDA_B001", f =>
             {
-                using (MAIN main = App.LoggedIn("viewer"))
-                    App.InScreen(main, "PDA_B001", f =>
-                    {
-                        Assert.Empty(App.Enter(f, "txtInvc", "IV2002"));
-                        Assert.False(Ui.Get<ucBcdList>(f, "ucBcdList").btnDelete.Visible);
-                    });
-            });
+                Assert.Empty(App.Enter(f, "txtInvc", "IV2002"));
+                Assert.False(Ui.Get<ucBcdList>(f, "ucBcdList").btnDelete.Visible);
+            }, "viewer");
         }
 
         [Fact]

@@ -1,7 +1,6 @@
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using CALLAVIO.Forms.COM;
 using CALLAVIO.UserControls;
 using Xunit;
 
@@ -68,17 +67,13 @@ namespace LMS_PDA.Tests
         [Fact]
         public void D008_ReadRoleScansWithoutIssuing_AndKeepsSaveLocked()
         {
-            Ui.Run(() =>
+            App.Screen("PDA_D008", f =>
             {
-                using (MAIN main = App.LoggedIn("viewer"))
-                    App.InScreen(main, "PDA_D008", f =>
-                    {
-                        Assert.Empty(App.Scan("SN8401"));
-                        Assert.Equal("S", App.Serial("SN8401", "STATUS"));
-                        App.Tick(f, "chkRSave");
-                        Assert.False(Ui.Get<Button>(f, "btnSave").Enabled);
-                    });
-            });
+                Assert.Empty(App.Scan("SN8401"));
+                Assert.Equal("S", App.Serial("SN8401", "STATUS"));
+                App.Tick(f, "chkRSave");
+                Assert.False(Ui.Get<Button>(f, "btnSave").Enabled);
+            }, "viewer");
         }
 
         [Fact]
