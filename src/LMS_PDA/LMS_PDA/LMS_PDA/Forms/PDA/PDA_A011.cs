@@ -448,6 +448,7 @@ namespace CALLAVIO.Forms.PDA
                 }
                 #endregion 스캔유무 체크
 
+                if (msFormRole != "W") return false;
                 string SPNAME = "PKGSYS_SFP.PUT_PDA_OSIN";
 
                 string[] arrPARAM = new string[4] {
@@ -457,7 +458,6 @@ namespace CALLAVIO.Forms.PDA
                 "A_USER" };
 
                 string[] arrVALUE = new string[4] { clsVal.sPlant, clsVal.sPCNO, sData, clsVal.sUserId };
-                if (msFormRole != "W") return false;
                 ReturnDataStructure dsReturnValue = CallWCFService(this, SPNAME, arrPARAM, arrVALUE, 2);
 
                 #region wcf
