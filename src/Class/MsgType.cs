@@ -7,7 +7,7 @@ namespace CALLAVIO.Class
     {
         public const int WARNING = -1;
         public const int INFO = 0;
-        public const int INFORM = 1;
+        public const int QUESTION = 1;
         public const int FATAL_ERROR = 2;
     }
 }

@@ -389,7 +389,7 @@ namespace CALLAVIO.Forms.PDA
                     return;
                 }
 
-                if (ShowMessage(MsgType.INFORM, "SYS_COMM_0001") != DialogResult.Yes)
+                if (ShowMessage(MsgType.QUESTION, "SYS_COMM_0001") != DialogResult.Yes)
                     return;
 
                 string sXml     = GetDataTableToXml ( td );

@@ -161,7 +161,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(MSGTYPE.FATAL, ex.Message);
+                ShowMessage(MsgType.FATAL_ERROR, ex.Message);
             }
         }
 
@@ -183,7 +183,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(MSGTYPE.FATAL, ex.Message);
+                ShowMessage(MsgType.FATAL_ERROR, ex.Message);
             }
         }
 
@@ -197,7 +197,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(MSGTYPE.FATAL, ex.Message);
+                ShowMessage(MsgType.FATAL_ERROR, ex.Message);
             }
         }
 
@@ -208,7 +208,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(MSGTYPE.FATAL, ex.Message);
+                ShowMessage(MsgType.FATAL_ERROR, ex.Message);
             }
         }
 
@@ -220,7 +220,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(MSGTYPE.FATAL, ex.Message);
+                ShowMessage(MsgType.FATAL_ERROR, ex.Message);
             }
         }
 
@@ -236,7 +236,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(MSGTYPE.FATAL, ex.Message);
+                ShowMessage(MsgType.FATAL_ERROR, ex.Message);
             }
         }
 
@@ -245,11 +245,11 @@ namespace CALLAVIO.Forms.PDA
             try
             {
                 DataTable dt = this.ucBcdList.BcdList;
-                if (dt == null || dt.Rows.Count == 0) { this.ShowMessage(MSGTYPE.ERROR, "SYS_COMM_0007"); return; }
+                if (dt == null || dt.Rows.Count == 0) { this.ShowMessage(MsgType.WARNING, "SYS_COMM_0007"); return; }
 
-                if (this.cboLBLTYP.SelectedValue + "" == "") { this.ShowMessage(MSGTYPE.ERROR, "SYS_PRC_0002"); this.cboLBLTYP.Focus(); return; }
+                if (this.cboLBLTYP.SelectedValue + "" == "") { this.ShowMessage(MsgType.WARNING, "SYS_PRC_0002"); this.cboLBLTYP.Focus(); return; }
 
-                if (this.ShowMessage(MSGTYPE.QUESTION, "SYS_COMM_0021") != DialogResult.Yes) { return; }
+                if (this.ShowMessage(MsgType.QUESTION, "SYS_COMM_0021") != DialogResult.Yes) { return; }
 
                 string sXmlCondition = GetDataTableToXml(dt);
 
@@ -263,14 +263,14 @@ namespace CALLAVIO.Forms.PDA
                 {
                     if (returnValue.ReturnInt == 0)
                     {
-                        ShowMessage(MSGTYPE.SUCCESS, "DBMSG_SUCCESS");
+                        ShowMessage(MsgType.INFO, "DBMSG_SUCCESS");
 
                         ucBcdList.Init();
                         btnSearch_Click(null, null);
                     }
                     else
                     {
-                        ShowMessage(MSGTYPE.ERROR, returnValue.ReturnString);
+                        ShowMessage(MsgType.WARNING, returnValue.ReturnString);
                         return;
                     }
                 }
@@ -278,7 +278,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(MSGTYPE.FATAL, ex.Message);
+                ShowMessage(MsgType.FATAL_ERROR, ex.Message);
             }
         }
 
@@ -290,7 +290,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(MSGTYPE.FATAL, ex.Message);
+                ShowMessage(MsgType.FATAL_ERROR, ex.Message);
             }
         }
 
@@ -302,7 +302,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(MSGTYPE.FATAL, ex.Message);
+                ShowMessage(MsgType.FATAL_ERROR, ex.Message);
             }
         }
 
@@ -318,7 +318,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(MSGTYPE.FATAL, ex.Message);
+                ShowMessage(MsgType.FATAL_ERROR, ex.Message);
                 this.SetScanEvent(false);
                 this.SetScanEvent(true);
             }
@@ -343,7 +343,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(MSGTYPE.FATAL, ex.Message);
+                ShowMessage(MsgType.FATAL_ERROR, ex.Message);
             }
         }
 
@@ -363,7 +363,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(MSGTYPE.FATAL, ex.Message);
+                ShowMessage(MsgType.FATAL_ERROR, ex.Message);
             }
         }
 
@@ -373,7 +373,7 @@ namespace CALLAVIO.Forms.PDA
             {
                 if (this.ucBcdList.ExistItem(sData))
                 {
-                    this.ShowMessage(MSGTYPE.ERROR, "SYS_COMM_0025");
+                    this.ShowMessage(MsgType.WARNING, "SYS_COMM_0025");
 
                     // 변경되는 목록 시각화              
                     DataTable TempDt = this.ucBcdList.BcdList;
@@ -415,18 +415,18 @@ namespace CALLAVIO.Forms.PDA
                     }
                     else if (returnValue.ReturnInt == 1)
                     {
-                        this.ShowMessage(MSGTYPE.ERROR, returnValue.ReturnString);
+                        this.ShowMessage(MsgType.WARNING, returnValue.ReturnString);
                     }
                     else
                     {
-                        this.ShowMessage(MSGTYPE.ERROR, returnValue.ReturnString);
+                        this.ShowMessage(MsgType.WARNING, returnValue.ReturnString);
                         return;
                     }
                 }
             }
             catch (Exception ex)
             {
-                ShowMessage(MSGTYPE.FATAL, ex.Message);
+                ShowMessage(MsgType.FATAL_ERROR, ex.Message);
             }
         }
 
