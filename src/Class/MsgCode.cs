@@ -5,7 +5,7 @@ namespace CALLAVIO.Class
     /// </summary>
     public static class MsgCode
     {
-        public const int EXCEPTION_MESSAGE = -1;
+        public const int WARNING_MESSAGE = -1;
         public const int SUCCESS_MESSAGE = 0;
         public const int ERROR_MESSAGE = 2;
     }

@@ -27,18 +27,14 @@ namespace CALLAVIO.Class
         public static int AddPos = 1;
 
         /// <summary>
-        /// Message types of BASE.ShowMessage for exception text (SQL_DML) and for results.
+        /// Message types of BASE.ShowMessage.
         /// </summary>
-        public static class SqlState
-        {
-            public const int SQL_DML = 2;
-        }
-
         public static class Result
         {
             public const int MSG_ERR = -1;
             public const int MSG_INFORMATION = 0;
             public const int MSG_QUESTION = 1;
+            public const int MSG_EXCEPTION = 2;
         }
 
     }

@@ -7,7 +7,7 @@ namespace ELVIVEX.Common.Interface
     {
         public enum MessageBoxType
         {
-            Information = -1,
+            Warning = -1,
             Question = 1,
         }
     }

@@ -111,7 +111,7 @@ namespace CALLAVIO.Forms.PDA {
             try
             {
                 DataTable dt = ucBcdList.BcdList;
-                if (dt == null || dt.Rows.Count == 0) { ShowMessage((int)ELVIVEX.Common.Interface.IBase.MessageBoxType.Information, "SYS_COMM_0024"); return; }      // 데이터가 존재하지 않습니다.
+                if (dt == null || dt.Rows.Count == 0) { ShowMessage((int)ELVIVEX.Common.Interface.IBase.MessageBoxType.Warning, "SYS_COMM_0024"); return; }      // 데이터가 존재하지 않습니다.
 
                 if (ShowMessage((int)ELVIVEX.Common.Interface.IBase.MessageBoxType.Question, "SYS_PDA_0002") != System.Windows.Forms.DialogResult.Yes) { return; } // 저장하시겠습니까?
 
@@ -126,8 +126,8 @@ namespace CALLAVIO.Forms.PDA {
                         ucBcdList.Init();
                         btnSearch_Click(null, null);
                     }
-                    else if (rds.ReturnInt == 1) { ShowMessage((int)ELVIVEX.Common.Interface.IBase.MessageBoxType.Information, "SYS_SHIP_0021" + "|" + rds.ReturnString); }
-                    else { ShowMessage((int)ELVIVEX.Common.Interface.IBase.MessageBoxType.Information, rds.ReturnString); return; }
+                    else if (rds.ReturnInt == 1) { ShowMessage((int)ELVIVEX.Common.Interface.IBase.MessageBoxType.Warning, "SYS_SHIP_0021" + "|" + rds.ReturnString); }
+                    else { ShowMessage((int)ELVIVEX.Common.Interface.IBase.MessageBoxType.Warning, rds.ReturnString); return; }
 
                     
                 }
@@ -149,7 +149,7 @@ namespace CALLAVIO.Forms.PDA {
                     {
                         ShowMessage(0, "DBMSG_SUCCESS");
                     }
-                    else { ShowMessage((int)ELVIVEX.Common.Interface.IBase.MessageBoxType.Information, rds.ReturnString); return; }
+                    else { ShowMessage((int)ELVIVEX.Common.Interface.IBase.MessageBoxType.Warning, rds.ReturnString); return; }
 
 
                 }
@@ -224,7 +224,7 @@ namespace CALLAVIO.Forms.PDA {
             {
                 if (ucBcdList.ExistItem(sData))
                 {
-                    ShowMessage((int)ELVIVEX.Common.Interface.IBase.MessageBoxType.Information, "SYS_COMM_0025");      // 동일한 LOT 존재하거나 이미 입력된 Lot 입니다.
+                    ShowMessage((int)ELVIVEX.Common.Interface.IBase.MessageBoxType.Warning, "SYS_COMM_0025");      // 동일한 LOT 존재하거나 이미 입력된 Lot 입니다.
                     DataTable dt = ucBcdList.BcdList;
 
                     for (int i = 0; i < dt.Rows.Count; i++)
@@ -264,12 +264,12 @@ namespace CALLAVIO.Forms.PDA {
                     else if (rds.ReturnInt == 1)                 
                     {                        
                         bReturn = false;
-                        ShowMessage((int)ELVIVEX.Common.Interface.IBase.MessageBoxType.Information, rds.ReturnString); 
+                        ShowMessage((int)ELVIVEX.Common.Interface.IBase.MessageBoxType.Warning, rds.ReturnString); 
                     }
                     else                                         
                     { 
                         bReturn = true;
-                        ShowMessage((int)ELVIVEX.Common.Interface.IBase.MessageBoxType.Information, rds.ReturnString); 
+                        ShowMessage((int)ELVIVEX.Common.Interface.IBase.MessageBoxType.Warning, rds.ReturnString); 
                     }
                 }
                

@@ -40,7 +40,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(clsVal.SqlState.SQL_DML, ex.Message);
+                ShowMessage(clsVal.Result.MSG_EXCEPTION, ex.Message);
             }
         }
 
@@ -65,7 +65,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(clsVal.SqlState.SQL_DML, ex.Message);
+                ShowMessage(clsVal.Result.MSG_EXCEPTION, ex.Message);
              
             }
         }
@@ -79,7 +79,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(clsVal.SqlState.SQL_DML, ex.Message);
+                ShowMessage(clsVal.Result.MSG_EXCEPTION, ex.Message);
             }
         }
 
@@ -101,7 +101,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(clsVal.SqlState.SQL_DML, ex.Message);
+                ShowMessage(clsVal.Result.MSG_EXCEPTION, ex.Message);
             }
         }
 
@@ -112,7 +112,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(clsVal.SqlState.SQL_DML, ex.Message);
+                ShowMessage(clsVal.Result.MSG_EXCEPTION, ex.Message);
             }
         }
 
@@ -124,7 +124,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(clsVal.SqlState.SQL_DML, ex.Message);
+                ShowMessage(clsVal.Result.MSG_EXCEPTION, ex.Message);
             }
         }
 
@@ -143,7 +143,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(clsVal.SqlState.SQL_DML, ex.Message);
+                ShowMessage(clsVal.Result.MSG_EXCEPTION, ex.Message);
             }
         }
 
@@ -153,7 +153,7 @@ namespace CALLAVIO.Forms.PDA
             {
                 DataTable odtList = ucBcdList.BcdList;
                 if (odtList == null || odtList.Rows.Count == 0)
-                    { ShowMessage((int)clsVal.Result.MSG_ERR, "SYS_COMM_0024"); return; }
+                    { ShowMessage(clsVal.Result.MSG_ERR, "SYS_COMM_0024"); return; }
 
                 if ((ShowMessage(clsVal.Result.MSG_QUESTION, "SYS_INV_0008") != System.Windows.Forms.DialogResult.Yes))
                     return;
@@ -168,19 +168,19 @@ namespace CALLAVIO.Forms.PDA
 
                 if (oReturn.ReturnInt == 0)
                 {
-                    ShowMessage((int)clsVal.Result.MSG_INFORMATION, "DBMSG_SUCCESS");
+                    ShowMessage(clsVal.Result.MSG_INFORMATION, "DBMSG_SUCCESS");
                     ucBcdList.Init();
                     btnSearch_Click(null, null);
                 }
                 else
                 {
-                    ShowMessage((int)clsVal.Result.MSG_ERR, oReturn.ReturnString); 
+                    ShowMessage(clsVal.Result.MSG_ERR, oReturn.ReturnString); 
                     return;
                 }
             }
             catch (Exception ex)
             {
-                ShowMessage(clsVal.SqlState.SQL_DML, ex.Message);
+                ShowMessage(clsVal.Result.MSG_EXCEPTION, ex.Message);
             }
         }
 
@@ -207,17 +207,17 @@ namespace CALLAVIO.Forms.PDA
 
                 if (oReturn.ReturnInt == 0)
                 {
-                    ShowMessage((int)clsVal.Result.MSG_INFORMATION, "DBMSG_SUCCESS");
+                    ShowMessage(clsVal.Result.MSG_INFORMATION, "DBMSG_SUCCESS");
                 }
                 else
                 {
-                    ShowMessage((int)clsVal.Result.MSG_ERR, oReturn.ReturnString);
+                    ShowMessage(clsVal.Result.MSG_ERR, oReturn.ReturnString);
                     return;
                 }
             }
             catch (Exception ex)
             {
-                ShowMessage(clsVal.SqlState.SQL_DML, ex.Message);
+                ShowMessage(clsVal.Result.MSG_EXCEPTION, ex.Message);
             }
         }
 
@@ -231,7 +231,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(clsVal.SqlState.SQL_DML, ex.Message);
+                ShowMessage(clsVal.Result.MSG_EXCEPTION, ex.Message);
             }
         }
 
@@ -243,7 +243,7 @@ namespace CALLAVIO.Forms.PDA
             {
                 this.Invoke(new ScanEventCallBack(ScanDataProcessing), new object[] { sData });
             }
-            catch (Exception ex) { ShowMessage(clsVal.SqlState.SQL_DML, ex.Message); }
+            catch (Exception ex) { ShowMessage(clsVal.Result.MSG_EXCEPTION, ex.Message); }
         }
 
         private void ScanDataProcessing(string sData)
@@ -263,7 +263,7 @@ namespace CALLAVIO.Forms.PDA
 
                 SetScanEvent(true);
             }
-            catch (Exception ex) { ShowMessage(clsVal.SqlState.SQL_DML, ex.Message); SetScanEvent(false); SetScanEvent(true); }
+            catch (Exception ex) { ShowMessage(clsVal.Result.MSG_EXCEPTION, ex.Message); SetScanEvent(false); SetScanEvent(true); }
         }
 
         private void SetScanEvent(bool bConnection)
@@ -284,7 +284,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(clsVal.SqlState.SQL_DML, ex.Message);
+                ShowMessage(clsVal.Result.MSG_EXCEPTION, ex.Message);
             }
         }
 
@@ -298,7 +298,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(clsVal.SqlState.SQL_DML, ex.Message);
+                ShowMessage(clsVal.Result.MSG_EXCEPTION, ex.Message);
             }
         }
 
@@ -309,7 +309,7 @@ namespace CALLAVIO.Forms.PDA
 
                 if (ucBcdList.ExistItem(sData) == true)    // 중복 체크
                 {
-                    ShowMessage((int)clsVal.Result.MSG_ERR, "SYS_COMM_0025");
+                    ShowMessage(clsVal.Result.MSG_ERR, "SYS_COMM_0025");
 
                     DataTable dt = ucBcdList.BcdList;
                     for (int i = 0; i < dt.Rows.Count; i++)
@@ -342,12 +342,12 @@ namespace CALLAVIO.Forms.PDA
                     }
                     else if (oReturn.ReturnInt == 1)
                     {
-                        ShowMessage((int)clsVal.Result.MSG_ERR, oReturn.ReturnString); //("DB msg") 
+                        ShowMessage(clsVal.Result.MSG_ERR, oReturn.ReturnString); //("DB msg") 
                         return false;
                     }
                     else
                     {
-                        ShowMessage((int)clsVal.Result.MSG_ERR, oReturn.ReturnString); //("DB err msg")
+                        ShowMessage(clsVal.Result.MSG_ERR, oReturn.ReturnString); //("DB err msg")
                         return false;
                     }
                 }
@@ -356,7 +356,7 @@ namespace CALLAVIO.Forms.PDA
             }
             catch (Exception ex)
             {
-                ShowMessage(clsVal.SqlState.SQL_DML, ex.Message);
+                ShowMessage(clsVal.Result.MSG_EXCEPTION, ex.Message);
                 return false;
             }
         }

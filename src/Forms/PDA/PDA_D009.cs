@@ -151,7 +151,7 @@ namespace CALLAVIO.Forms.PDA
                         SetOKNG(OKNG.NG);
                         dt.Rows.Add(sData, sOKNG); dt.AcceptChanges();
                         AddItem(dt, "200,100");
-                        ShowMessage(MsgCode.EXCEPTION_MESSAGE, "SYS_PDA_0023");
+                        ShowMessage(MsgCode.WARNING_MESSAGE, "SYS_PDA_0023");
                     }
                 }
                 SetScanEvent(true);
@@ -253,7 +253,7 @@ namespace CALLAVIO.Forms.PDA
                         mProdInspQty = Convert.ToInt32( cdb.ReturnDataSet.Tables[0].Rows[0][6] ); //시리얼별 검사수량은 6번째에 있음
                         txtALC.Focus();
                     }
-                    else { ShowMessage(MsgCode.EXCEPTION_MESSAGE, cdb.ReturnString); return; }
+                    else { ShowMessage(MsgCode.WARNING_MESSAGE, cdb.ReturnString); return; }
                 }
             }
             catch (Exception ex) { ShowMessage(MsgCode.ERROR_MESSAGE, ex.Message); }
@@ -277,7 +277,7 @@ namespace CALLAVIO.Forms.PDA
                             ShowMessage(MsgCode.SUCCESS_MESSAGE, "DBMSG_SUCCESS");
                             button1_Click(null, null);
                         }
-                        else { ShowMessage(MsgCode.EXCEPTION_MESSAGE, cdb.ReturnString); return; }
+                        else { ShowMessage(MsgCode.WARNING_MESSAGE, cdb.ReturnString); return; }
                     }
                 }
                 else
