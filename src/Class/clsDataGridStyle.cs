@@ -8,7 +8,7 @@ namespace CALLAVIO.Class
     /// </summary>
     internal class clsDataGridStyle : DataGridTextBoxColumn
     {
-        public event CheckCellColorEventHandler CheckCellColorEven;
+        public event CheckCellColorEventHandler CheckCellColorEvent;
         private int _col;
 
         /// <summary>
@@ -33,10 +33,10 @@ namespace CALLAVIO.Class
         {
             string sEdit = "W";
 
-            if (CheckCellColorEven != null)
+            if (CheckCellColorEvent != null)
             {
                 DataGridCellColorEventArgs e = new DataGridCellColorEventArgs(RowNum, _col, sEdit);
-                CheckCellColorEven(this, e);
+                CheckCellColorEvent(this, e);
 
                 if (e.Color == "R")
                 {
@@ -75,7 +75,7 @@ namespace CALLAVIO.Class
                 }
             }
             base.Paint(g, Bounds, Source, RowNum, BackBrush, ForeBrush, AlignToRight);
-            if (CheckCellColorEven != null)
+            if (CheckCellColorEvent != null)
             {
                 BackBrush.Dispose();
                 ForeBrush.Dispose();

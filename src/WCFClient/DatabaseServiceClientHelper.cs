@@ -62,39 +62,6 @@ namespace ELVIVEX.SmartDevice.WCFClient
 
         private CALLAVIO.DatabaseService.DatabaseService CreateDatabaseServiceClient()
         {
-            System.ServiceModel.Channels.CustomBinding binding = null;
-            System.ServiceModel.Channels.BindingElementCollection elements = null;
-
-            System.ServiceModel.BasicHttpBinding binds = new System.ServiceModel.BasicHttpBinding();
-
-            if (databaseService.Protocol == ProtocolKind.Http)
-            {
-                binds.MaxReceivedMessageSize = 2147483647;
-                binds.MaxBufferPoolSize = 2147483647;
-                binds.OpenTimeout = TimeSpan.MaxValue;
-                binds.ReceiveTimeout = TimeSpan.MaxValue;
-                binds.SendTimeout = TimeSpan.MaxValue;
-                binds.CloseTimeout = TimeSpan.MaxValue;
-                if (databaseService.Encryption)
-                    binds.Security.Mode = System.ServiceModel.BasicHttpSecurityMode.Transport;
-                else
-                    binds.Security.Mode = System.ServiceModel.BasicHttpSecurityMode.None;
-                binds.MessageEncoding = System.ServiceModel.WSMessageEncoding.Text;
-
-
-                elements = new System.ServiceModel.Channels.BindingElementCollection();
-
-                System.Collections.ObjectModel.Collection<System.ServiceModel.Channels.BindingElement> c = binds.CreateBindingElements();
-                foreach (System.ServiceModel.Channels.BindingElement i in c)
-                {
-                    elements.Add(i);
-                }
-                binding = new System.ServiceModel.Channels.CustomBinding(elements);
-            }
-            
-
-            System.ServiceModel.EndpointAddress endpoint = new System.ServiceModel.EndpointAddress(databaseService.ServiceUri.ToString());
-            
             return new CALLAVIO.DatabaseService.DatabaseService() { Url = databaseService.ServiceUri.ToString() };
         }
 
@@ -175,11 +142,8 @@ namespace ELVIVEX.SmartDevice.WCFClient
                                                 string procName,
                                                 int overload)
         {
-            System.Data.DataSet ds = null;
             bool Success = false;
             bool Authority = false;
-            int outfunction = 0;
-            bool connect = false;
 
             ReturnDataStructure output = new ReturnDataStructure();
 
@@ -225,13 +189,8 @@ namespace ELVIVEX.SmartDevice.WCFClient
         public ReturnDataStructure ExecuteProc(string procName)
         {
             ReturnDataStructure output = new ReturnDataStructure();
-            bool Success = false;
-            bool Authority = false;
             if (databaseService.Protocol != ProtocolKind.Socket)
             {
-                int outfunction = 0;
-                string message = string.Empty;
-
                 using (CALLAVIO.DatabaseService.DatabaseService wcfSave = CreateDatabaseServiceClient())
                 {
                     CALLAVIO.DatabaseService.ArrayOfKeyValueOfstringanyTypeKeyValueOfstringanyType[] keyValueParams = new CALLAVIO.DatabaseService.ArrayOfKeyValueOfstringanyTypeKeyValueOfstringanyType[m_param.Count];
@@ -293,8 +252,6 @@ namespace ELVIVEX.SmartDevice.WCFClient
             bool Authority = false;
             if (databaseService.Protocol != ProtocolKind.Socket)
             {
-                string message = string.Empty;
-
                 using (CALLAVIO.DatabaseService.DatabaseService wcfSave = CreateDatabaseServiceClient())
                 {
                     wcfSave.CheckUserIDAndPassword(databaseService.UserID, databaseService.Password, out Success, out Authority);

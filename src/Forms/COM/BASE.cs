@@ -54,7 +54,7 @@ namespace CALLAVIO.Forms.COM
             SND_APPLICATION = 128,
         }
         [DllImport("CoreDll.dll", EntryPoint = "PlaySound", CharSet = CharSet.Auto)]
-        private static extern int PlaySound(String pszSound, int hmod, int falgs);
+        private static extern int PlaySound(String pszSound, int hmod, int flags);
         #endregion
 
 		protected override void Dispose( bool disposing )
@@ -386,7 +386,7 @@ namespace CALLAVIO.Forms.COM
                     dGridStyle.MappingName = dTable.Columns[i].ColumnName;
                     dGridStyle.HeaderText = this.GetMessageStr(dTable.Columns[i].ColumnName);
 
-                    dGridStyle.CheckCellColorEven += new CALLAVIO.Class.CheckCellColorEventHandler(delegate(object sender, CALLAVIO.Class.DataGridCellColorEventArgs e)
+                    dGridStyle.CheckCellColorEvent += new CALLAVIO.Class.CheckCellColorEventHandler(delegate(object sender, CALLAVIO.Class.DataGridCellColorEventArgs e)
                     {
                         try
                         {
@@ -836,7 +836,7 @@ namespace CALLAVIO.Forms.COM
                 string sPath = "";
 
                 if (aiType == 0) sPath = Path.Combine("Sound", "ok.wav"); else sPath = Path.Combine("Sound", "err.wav");
-                int nFlag = PlaySound(Path.Combine(clsVal.sPath, sPath), 0, (int)SND.SND_ASYNC | (int)SND.SND_FILENAME);
+                PlaySound(Path.Combine(clsVal.sPath, sPath), 0, (int)SND.SND_ASYNC | (int)SND.SND_FILENAME);
             }
             catch (System.Exception ex)
             {
