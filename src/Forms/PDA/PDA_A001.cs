@@ -185,8 +185,8 @@ namespace CALLAVIO.Forms.PDA
 			this.Controls.Add(this.lblInfo);
 			this.Name = "PDA_A001";
 			this.Text = "Form1";
-			this.Load += new System.EventHandler(this.PDA_A002_Load);
-			this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A002_Closing);
+			this.Load += new System.EventHandler(this.PDA_A001_Load);
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A001_Closing);
 			this.ResumeLayout(false);
 		}
 		#endregion
@@ -201,7 +201,7 @@ namespace CALLAVIO.Forms.PDA
 		}
 
 		#region INIT
-		private void PDA_A002_Load(object sender, System.EventArgs e)
+		private void PDA_A001_Load(object sender, System.EventArgs e)
 		{
 			try
 			{
@@ -277,7 +277,7 @@ namespace CALLAVIO.Forms.PDA
 				ShowMessage(2, err.Message);
 			}
 		}
-		private void PDA_A002_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		private void PDA_A001_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			try
 			{

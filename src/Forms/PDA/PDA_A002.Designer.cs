@@ -111,8 +111,8 @@ namespace CALLAVIO.Forms.PDA
             this.Name = "PDA_A002";
             this.Text = "Form1";
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Form_KeyDown);
-            this.Load += new System.EventHandler(this.PDA_B006_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_B006_Closing);
+            this.Load += new System.EventHandler(this.PDA_A002_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A002_Closing);
             this.ResumeLayout(false);
 
         }

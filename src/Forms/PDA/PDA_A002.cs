@@ -21,7 +21,7 @@ namespace CALLAVIO.Forms.PDA
         /// <summary>
         /// Form Load
         /// </summary>
-        private void PDA_B006_Load(object sender, EventArgs e)
+        private void PDA_A002_Load(object sender, EventArgs e)
         {
             try
             {
@@ -60,7 +60,7 @@ namespace CALLAVIO.Forms.PDA
         /// <summary>
         /// Form Closing
         /// </summary>
-        private void PDA_B006_Closing(object sender, CancelEventArgs e)
+        private void PDA_A002_Closing(object sender, CancelEventArgs e)
         {
             try
             {

@@ -132,14 +132,14 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.btnSave);
             this.Name = "PDA_A004";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_A003_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A003_Closing);
+            this.Load += new System.EventHandler(this.PDA_A004_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A004_Closing);
             this.ResumeLayout(false);
         }
 
         #endregion
 
-        private void PDA_A003_Load(object sender, System.EventArgs e)
+        private void PDA_A004_Load(object sender, System.EventArgs e)
         {
             try
             {
@@ -155,7 +155,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void PDA_A003_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void PDA_A004_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             try
             {

@@ -51,7 +51,7 @@ namespace CALLAVIO.Forms.PDA
         /// <param name="sender"></param>
         /// <param name="e"></param>
 
-        private void PDA_A003_Load(object sender, EventArgs e)
+        private void PDA_A005_Load(object sender, EventArgs e)
         {
             try
             {
@@ -76,7 +76,7 @@ namespace CALLAVIO.Forms.PDA
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void PDA_A003_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void PDA_A005_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             try
             {
@@ -490,8 +490,8 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.btnSave);
             this.Name = "PDA_A005";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_A003_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A003_Closing);
+            this.Load += new System.EventHandler(this.PDA_A005_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A005_Closing);
             this.ResumeLayout(false);
 
         }

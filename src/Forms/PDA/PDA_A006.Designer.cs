@@ -120,8 +120,8 @@ namespace CALLAVIO.Forms.PDA
             this.Name = "PDA_A006";
             this.Text = "Form1";
             this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.Form_KeyDown);
-            this.Load += new System.EventHandler(this.PDA_B006_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_B006_Closing);
+            this.Load += new System.EventHandler(this.PDA_A006_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A006_Closing);
             this.ResumeLayout(false);
 
         }

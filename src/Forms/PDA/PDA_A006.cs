@@ -25,7 +25,7 @@ namespace CALLAVIO.Forms.PDA
             InitializeComponent();
         }
 
-        private void PDA_B006_Load(object sender, EventArgs e)
+        private void PDA_A006_Load(object sender, EventArgs e)
         {
             #region [Load Tracking]
             try
@@ -62,7 +62,7 @@ namespace CALLAVIO.Forms.PDA
             (dg.DataSource as DataTable).Rows.RemoveAt(iCurrentRow);
         }
         
-        private void PDA_B006_Closing(object sender, CancelEventArgs e)
+        private void PDA_A006_Closing(object sender, CancelEventArgs e)
         {
             #region [Close Tracking]
             try

@@ -34,7 +34,7 @@ namespace CALLAVIO.Forms.PDA
             InitializeComponent();
         }
 
-        private void PDA_B007_Load(object sender, EventArgs e)
+        private void PDA_A007_Load(object sender, EventArgs e)
         {
             try
             {
@@ -63,7 +63,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void PDA_B007_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void PDA_A007_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             try
             {
@@ -592,8 +592,8 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.label2);
             this.Name = "PDA_A007";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_B007_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_B007_Closing);
+            this.Load += new System.EventHandler(this.PDA_A007_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A007_Closing);
             this.ResumeLayout(false);
 
         }

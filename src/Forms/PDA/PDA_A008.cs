@@ -44,7 +44,7 @@ namespace CALLAVIO.Forms.PDA
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void PDA_A002_Load(object sender, EventArgs e)
+        private void PDA_A008_Load(object sender, EventArgs e)
         {
             try
             {
@@ -113,7 +113,7 @@ namespace CALLAVIO.Forms.PDA
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void PDA_A002_Closing(object sender, CancelEventArgs e)
+        private void PDA_A008_Closing(object sender, CancelEventArgs e)
         {
             try
             {
@@ -558,8 +558,8 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.chkOEM);
             this.Name = "PDA_A008";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_A002_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A002_Closing);
+            this.Load += new System.EventHandler(this.PDA_A008_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A008_Closing);
             this.ResumeLayout(false);
 
         }

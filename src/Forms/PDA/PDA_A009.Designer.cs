@@ -93,8 +93,8 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.chkRSave);
             this.Name = "PDA_A009";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_A002_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A002_Closing);
+            this.Load += new System.EventHandler(this.PDA_A009_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A009_Closing);
             this.ResumeLayout(false);
 
         }

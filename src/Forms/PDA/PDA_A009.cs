@@ -20,7 +20,7 @@ namespace CALLAVIO.Forms.PDA
             InitializeComponent();
         }
 
-        private void PDA_A002_Load(object sender, EventArgs e)
+        private void PDA_A009_Load(object sender, EventArgs e)
         {
             try
             {
@@ -65,7 +65,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void PDA_A002_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void PDA_A009_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             try
             {

@@ -35,10 +35,10 @@ namespace CALLAVIO.Forms.PDA
             InitializeComponent();
         }
 
-        #region PDA_A002_Load
+        #region PDA_A010_Load
 
         //===============================================================================
-        private void PDA_A002_Load(object sender, EventArgs e)
+        private void PDA_A010_Load(object sender, EventArgs e)
         //===============================================================================
         {
             try
@@ -104,7 +104,7 @@ namespace CALLAVIO.Forms.PDA
         }
 
         //===============================================================================
-        private void PDA_A002_Closing(object sender, CancelEventArgs e)
+        private void PDA_A010_Closing(object sender, CancelEventArgs e)
         //===============================================================================
         {
             try
@@ -686,8 +686,8 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.chkRSave);
             this.Name = "PDA_A010";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_A002_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A002_Closing);
+            this.Load += new System.EventHandler(this.PDA_A010_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A010_Closing);
             this.ResumeLayout(false);
         }
 

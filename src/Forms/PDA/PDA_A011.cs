@@ -196,8 +196,8 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.chkRSave);
             this.Name = "PDA_A011";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_A002_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A002_Closing);
+            this.Load += new System.EventHandler(this.PDA_A011_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A011_Closing);
             this.ResumeLayout(false);
         }
         #endregion
@@ -206,7 +206,7 @@ namespace CALLAVIO.Forms.PDA
         /// <summary>
         /// Loaded Event
         /// </summary>
-        private void PDA_A002_Load(object sender, System.EventArgs e)
+        private void PDA_A011_Load(object sender, System.EventArgs e)
         {
             try
             {
@@ -252,7 +252,7 @@ namespace CALLAVIO.Forms.PDA
             catch (Exception e) { ShowMessage(CodeClass.SHOW_MSG_EXCEPTION, e.Message); }
         }
 
-        private void PDA_A002_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void PDA_A011_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             try
             {

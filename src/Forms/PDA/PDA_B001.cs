@@ -39,7 +39,7 @@ namespace CALLAVIO.Forms.PDA
         #endregion
 
         #region Event Handler
-        private void PDA_A002_Load(object sender, System.EventArgs e)
+        private void PDA_B001_Load(object sender, System.EventArgs e)
         {
             try
             {
@@ -109,7 +109,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void PDA_A002_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void PDA_B001_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             try
             {
@@ -575,8 +575,8 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.ucBcdList);
             this.Name = "PDA_B001";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_A002_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A002_Closing);
+            this.Load += new System.EventHandler(this.PDA_B001_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_B001_Closing);
             this.ResumeLayout(false);
 
         }

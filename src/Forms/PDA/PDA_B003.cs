@@ -142,8 +142,8 @@ namespace CALLAVIO.Forms.PDA
 			this.Controls.Add(this.ucBcdList);
 			this.Name = "PDA_A003";
 			this.Text = "Form1";
-			this.Load += new System.EventHandler(this.PDA_A003_Load);
-			this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A003_Closing);
+			this.Load += new System.EventHandler(this.PDA_B003_Load);
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_B003_Closing);
 			this.ResumeLayout(false);
 
 		}
@@ -164,7 +164,7 @@ namespace CALLAVIO.Forms.PDA
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		private void PDA_A003_Load(object sender, EventArgs e)
+		private void PDA_B003_Load(object sender, EventArgs e)
 		{
 			try
 			{
@@ -246,7 +246,7 @@ namespace CALLAVIO.Forms.PDA
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		private void PDA_A003_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		private void PDA_B003_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			try
 			{

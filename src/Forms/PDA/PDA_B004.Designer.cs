@@ -117,8 +117,8 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.btnSave);
             this.Name = "PDA_B004";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_A003_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A003_Closing);
+            this.Load += new System.EventHandler(this.PDA_B004_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_B004_Closing);
             this.ResumeLayout(false);
 
 		}

@@ -30,7 +30,7 @@ namespace CALLAVIO.Forms.PDA
 			InitializeComponent();
 		}
 
-		private void PDA_A003_Load(object sender, System.EventArgs e)
+		private void PDA_B004_Load(object sender, System.EventArgs e)
 		{
 			try
 			{
@@ -49,7 +49,7 @@ namespace CALLAVIO.Forms.PDA
 			}
 		}
 
-		private void PDA_A003_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		private void PDA_B004_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			try
 			{

@@ -31,7 +31,7 @@ namespace CALLAVIO.Forms.PDA {
         # endregion
 
         public PDA_C001() { InitializeComponent(); }
-        private void PDA_A002_Load(object sender, System.EventArgs e) {
+        private void PDA_C001_Load(object sender, System.EventArgs e) {
             try {
                 if (msFormRole != "W") {
                     btnSave.Enabled = false;
@@ -59,7 +59,7 @@ namespace CALLAVIO.Forms.PDA {
             catch (System.Exception ex) { ShowMessage(2, ex.Message); }
         }
 
-        private void PDA_A002_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
+        private void PDA_C001_Closing(object sender, System.ComponentModel.CancelEventArgs e) {
             try {
                 ucBcdList.BcdInputEvent -= new UserControls.ucBcdList.BcdInputEventHandler(ucBcdList_BcdInputEvent);
                 SetScanEvent(false);
@@ -407,8 +407,8 @@ namespace CALLAVIO.Forms.PDA {
             this.Controls.Add(this.chkRSave);
             this.Name = "PDA_C001";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_A002_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A002_Closing);
+            this.Load += new System.EventHandler(this.PDA_C001_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_C001_Closing);
             this.ResumeLayout(false);
 
         }

@@ -33,7 +33,7 @@ namespace CALLAVIO.Forms.PDA
 
 		#endregion 초기화
         #region 이벤트 처리
-		private void PDA_A002_Load(object sender, System.EventArgs e)
+		private void PDA_C003_Load(object sender, System.EventArgs e)
 		{
 			try
 			{
@@ -93,7 +93,7 @@ namespace CALLAVIO.Forms.PDA
 			}
 		}
 
-		private void PDA_A002_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		private void PDA_C003_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			try
 			{

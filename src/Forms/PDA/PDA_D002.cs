@@ -174,7 +174,7 @@ namespace CALLAVIO.Forms.PDA
             return false;
         }
 
-        private void PDA_A002_Closing(object sender, CancelEventArgs e)
+        private void PDA_D002_Closing(object sender, CancelEventArgs e)
         {
             try
             {
@@ -187,7 +187,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void PDA_A002_Load(object sender, EventArgs e)
+        private void PDA_D002_Load(object sender, EventArgs e)
         {
             try
             {
@@ -433,8 +433,8 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.chkRSave);
             this.Name = "PDA_D002";
             this.Text = "Form1";
-            this.Load += new global::System.EventHandler(this.PDA_A002_Load);
-            this.Closing += new global::System.ComponentModel.CancelEventHandler(this.PDA_A002_Closing);
+            this.Load += new global::System.EventHandler(this.PDA_D002_Load);
+            this.Closing += new global::System.ComponentModel.CancelEventHandler(this.PDA_D002_Closing);
             this.ResumeLayout(false);
         }
 

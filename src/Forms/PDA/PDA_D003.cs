@@ -40,7 +40,7 @@ namespace CALLAVIO.Forms.PDA
 
 		#region Page Event
 
-		private void PDA_A002_Load(object sender, System.EventArgs e)
+		private void PDA_D003_Load(object sender, System.EventArgs e)
 		{
 			try
 			{
@@ -95,7 +95,7 @@ namespace CALLAVIO.Forms.PDA
 		}
 
 
-		private void PDA_A002_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+		private void PDA_D003_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
 			try
 			{
@@ -578,8 +578,8 @@ namespace CALLAVIO.Forms.PDA
 			this.Controls.Add(this.chkOEM);
 			this.Name = "PDA_D003";
 			this.Text = "Form1";
-			this.Load += new System.EventHandler(this.PDA_A002_Load);
-			this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A002_Closing);
+			this.Load += new System.EventHandler(this.PDA_D003_Load);
+			this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_D003_Closing);
 			this.ResumeLayout(false);
 
 		}

@@ -152,8 +152,8 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.label2);
             this.Name = "PDA_D004";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_B007_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_B007_Closing);
+            this.Load += new System.EventHandler(this.PDA_D004_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_D004_Closing);
             this.ResumeLayout(false);
         }
 

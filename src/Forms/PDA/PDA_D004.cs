@@ -13,7 +13,7 @@ namespace CALLAVIO.Forms.PDA
             InitializeComponent();
         }
 
-        private void PDA_B007_Load(object sender, EventArgs e)
+        private void PDA_D004_Load(object sender, EventArgs e)
         {
             try
             {
@@ -43,7 +43,7 @@ namespace CALLAVIO.Forms.PDA
         }
 
 
-        private void PDA_B007_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void PDA_D004_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             try
             {

@@ -46,7 +46,7 @@ namespace CALLAVIO.Forms.PDA
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void PDA_B007_Load(object sender, EventArgs e)
+        private void PDA_D007_Load(object sender, EventArgs e)
         {
             try
             {
@@ -71,7 +71,7 @@ namespace CALLAVIO.Forms.PDA
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void PDA_B007_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void PDA_D007_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             try
             {
@@ -401,8 +401,8 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.label2);
             this.Name = "PDA_D007";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_B007_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_B007_Closing);
+            this.Load += new System.EventHandler(this.PDA_D007_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_D007_Closing);
             this.ResumeLayout(false);
 
         }

@@ -133,8 +133,8 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.chkOEM);
             this.Name = "PDA_D008";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_A002_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A002_Closing);
+            this.Load += new System.EventHandler(this.PDA_D008_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_D008_Closing);
             this.ResumeLayout(false);
 
         }

@@ -17,7 +17,7 @@ namespace CALLAVIO.Forms.PDA
             InitializeComponent();
         }
 
-        private void PDA_A002_Load(object sender, EventArgs e)
+        private void PDA_D008_Load(object sender, EventArgs e)
         {
             try
             {
@@ -70,7 +70,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void PDA_A002_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void PDA_D008_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             try
             {

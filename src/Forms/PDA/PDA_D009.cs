@@ -37,7 +37,7 @@ namespace CALLAVIO.Forms.PDA
             InitializeComponent();
         }
 
-        private void PDA_B007_Load(object sender, EventArgs e)
+        private void PDA_D009_Load(object sender, EventArgs e)
         {
             try
             {
@@ -55,7 +55,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void PDA_B007_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void PDA_D009_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             try
             {
@@ -502,8 +502,8 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.label2);
             this.Name = "PDA_D009";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_B007_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_B007_Closing);
+            this.Load += new System.EventHandler(this.PDA_D009_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_D009_Closing);
             this.ResumeLayout(false);
 
         }

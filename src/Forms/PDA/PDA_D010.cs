@@ -156,15 +156,15 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.chkRSave);
             this.Name = "PDA_D002";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_A002_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A002_Closing);
+            this.Load += new System.EventHandler(this.PDA_D010_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_D010_Closing);
             this.ResumeLayout(false);
         }
 
         /// <summary>
         /// FORM LOAD
         /// </summary>
-        private void PDA_A002_Load(object sender, EventArgs e)
+        private void PDA_D010_Load(object sender, EventArgs e)
         {
             try
             {
@@ -222,7 +222,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void PDA_A002_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void PDA_D010_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             try
             {

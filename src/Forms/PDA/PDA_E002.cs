@@ -122,8 +122,8 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.ucBcdList);
             this.Name = "PDA_E002";
             this.Text = "Form1";
-            this.Load += new System.EventHandler(this.PDA_A002_Load);
-            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_A002_Closing);
+            this.Load += new System.EventHandler(this.PDA_E002_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_E002_Closing);
             this.ResumeLayout(false);
 
         }
@@ -138,7 +138,7 @@ namespace CALLAVIO.Forms.PDA
             InitializeComponent();           
         }
 
-        private void PDA_A002_Load(object sender, System.EventArgs e)
+        private void PDA_E002_Load(object sender, System.EventArgs e)
         {
             try
             {
@@ -187,7 +187,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void PDA_A002_Closing(object sender, System.ComponentModel.CancelEventArgs e)
+        private void PDA_E002_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             try
             {
