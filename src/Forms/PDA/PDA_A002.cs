@@ -72,7 +72,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void txtPlt_KeyDown(object sender, KeyEventArgs e)
+        private void txtSerial_KeyDown(object sender, KeyEventArgs e)
         {
             try
             {
@@ -85,7 +85,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void txtPlt_TextChanged(object sender, EventArgs e)
+        private void txtSerial_TextChanged(object sender, EventArgs e)
         {
             try
             {

@@ -65,8 +65,8 @@ namespace CALLAVIO.Forms.PDA
             this.txtSerial.Name = "txtSerial";
             this.txtSerial.Size = new System.Drawing.Size(101, 21);
             this.txtSerial.TabIndex = 26;
-            this.txtSerial.TextChanged += new System.EventHandler(this.txtPlt_TextChanged);
-            this.txtSerial.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtPlt_KeyDown);
+            this.txtSerial.TextChanged += new System.EventHandler(this.txtSerial_TextChanged);
+            this.txtSerial.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtSerial_KeyDown);
             // 
             // ucBcdList
             // 

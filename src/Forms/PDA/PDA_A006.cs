@@ -76,7 +76,7 @@ namespace CALLAVIO.Forms.PDA
             #endregion
         }
 
-        private void txtPlt_KeyDown(object sender, KeyEventArgs e)
+        private void txtSerial_KeyDown(object sender, KeyEventArgs e)
         {
             #region [TextBox KeyDown]
             try
@@ -90,7 +90,7 @@ namespace CALLAVIO.Forms.PDA
             #endregion
         }
 
-        private void txtPlt_TextChanged(object sender, EventArgs e)
+        private void txtSerial_TextChanged(object sender, EventArgs e)
         {
             #region [Text Change Tracking]
             try

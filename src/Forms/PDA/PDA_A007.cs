@@ -75,7 +75,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void txtPlt_KeyDown(object sender, KeyEventArgs e)
+        private void txtSN_KeyDown(object sender, KeyEventArgs e)
         {
             try
             {
@@ -88,7 +88,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void txtPlt_TextChanged(object sender, EventArgs e)
+        private void txtSN_TextChanged(object sender, EventArgs e)
         {
             try
             {
@@ -241,7 +241,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnINIT_Click(object sender, EventArgs e)
         {
             this.cboDnList.DataSource = null;
             this.cboPart.DataSource = null;
@@ -254,7 +254,7 @@ namespace CALLAVIO.Forms.PDA
             mDnNo = "";
         }
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void btnSave_Click(object sender, EventArgs e)
         {
 
             try
@@ -444,8 +444,8 @@ namespace CALLAVIO.Forms.PDA
             this.txtSN.Name = "txtSN";
             this.txtSN.Size = new System.Drawing.Size(104, 21);
             this.txtSN.TabIndex = 26;
-            this.txtSN.TextChanged += new System.EventHandler(this.txtPlt_TextChanged);
-            this.txtSN.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtPlt_KeyDown);
+            this.txtSN.TextChanged += new System.EventHandler(this.txtSN_TextChanged);
+            this.txtSN.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtSN_KeyDown);
             // 
             // lblInfo
             // 
@@ -466,7 +466,7 @@ namespace CALLAVIO.Forms.PDA
             this.btnINIT.TabIndex = 31;
             this.btnINIT.Tag = "INIT";
             this.btnINIT.Text = "INIT";
-            this.btnINIT.Click += new System.EventHandler(this.button1_Click);
+            this.btnINIT.Click += new System.EventHandler(this.btnINIT_Click);
             // 
             // label4
             // 
@@ -496,7 +496,7 @@ namespace CALLAVIO.Forms.PDA
             this.btnSave.TabIndex = 41;
             this.btnSave.Tag = "SAVE";
             this.btnSave.Text = "SAVE";
-            this.btnSave.Click += new System.EventHandler(this.button1_Click_1);
+            this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
             // 
             // cboPart
             // 

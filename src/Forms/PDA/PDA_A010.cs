@@ -124,7 +124,7 @@ namespace CALLAVIO.Forms.PDA
         #region 이벤트 메소드
 
         //===============================================================================
-        private void cboTruck_SelectedIndexChanged(object sender, EventArgs e)//TO선택시
+        private void cboLT_SelectedIndexChanged(object sender, EventArgs e)//TO선택시
         //===============================================================================
         {
             try
@@ -624,7 +624,7 @@ namespace CALLAVIO.Forms.PDA
             this.cboLT.Name = "cboLT";
             this.cboLT.Size = new System.Drawing.Size(102, 22);
             this.cboLT.TabIndex = 30;
-            this.cboLT.SelectedIndexChanged += new System.EventHandler(this.cboTruck_SelectedIndexChanged);
+            this.cboLT.SelectedIndexChanged += new System.EventHandler(this.cboLT_SelectedIndexChanged);
             // 
             // label3
             // 

@@ -112,7 +112,7 @@ namespace CALLAVIO.Forms.PDA
             this.cboCUST.Size = new System.Drawing.Size(102, 22);
             this.cboCUST.TabIndex = 30;
             this.cboCUST.Visible = false;
-            this.cboCUST.SelectedIndexChanged += new System.EventHandler(this.cboTruck_SelectedIndexChanged);
+            this.cboCUST.SelectedIndexChanged += new System.EventHandler(this.cboCUST_SelectedIndexChanged);
             // 
             // label3
             // 
@@ -264,7 +264,7 @@ namespace CALLAVIO.Forms.PDA
         }
         #endregion
         #region Event Function
-        private void cboTruck_SelectedIndexChanged(object sender, System.EventArgs e)
+        private void cboCUST_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             try
             {

@@ -138,7 +138,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void txtOrder_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+        private void txtInvc_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             try
             {
@@ -150,7 +150,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void txtOrder_TextChanged(object sender, System.EventArgs e)
+        private void txtInvc_TextChanged(object sender, System.EventArgs e)
         {
             try
             {
@@ -520,8 +520,8 @@ namespace CALLAVIO.Forms.PDA
             this.txtInvc.Name = "txtInvc";
             this.txtInvc.Size = new System.Drawing.Size(105, 18);
             this.txtInvc.TabIndex = 26;
-            this.txtInvc.TextChanged += new System.EventHandler(this.txtOrder_TextChanged);
-            this.txtInvc.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtOrder_KeyDown);
+            this.txtInvc.TextChanged += new System.EventHandler(this.txtInvc_TextChanged);
+            this.txtInvc.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtInvc_KeyDown);
             // 
             // lblInfo
             // 

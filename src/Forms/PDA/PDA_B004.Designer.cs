@@ -90,8 +90,8 @@ namespace CALLAVIO.Forms.PDA
             this.txtInvc.Name = "txtInvc";
             this.txtInvc.Size = new System.Drawing.Size(105, 18);
             this.txtInvc.TabIndex = 41;
-            this.txtInvc.TextChanged += new System.EventHandler(this.txtOrder_TextChanged);
-            this.txtInvc.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtOrder_KeyDown);
+            this.txtInvc.TextChanged += new System.EventHandler(this.txtInvc_TextChanged);
+            this.txtInvc.KeyDown += new System.Windows.Forms.KeyEventHandler(this.txtInvc_KeyDown);
             // 
             // label2
             // 

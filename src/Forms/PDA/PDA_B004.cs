@@ -155,7 +155,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void txtOrder_TextChanged(object sender, System.EventArgs e)
+        private void txtInvc_TextChanged(object sender, System.EventArgs e)
         {
             try
             {
@@ -167,7 +167,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void txtOrder_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
+        private void txtInvc_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
         {
             try
             {

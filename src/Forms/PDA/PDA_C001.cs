@@ -66,7 +66,7 @@ namespace CALLAVIO.Forms.PDA {
             } catch (System.Exception ex) { ShowMessage(2, ex.Message); }
         }
 
-        private void cboTruck_SelectedIndexChanged(object sender, System.EventArgs e) {
+        private void cboLine_SelectedIndexChanged(object sender, System.EventArgs e) {
             try {
                 msCarNo = "";
                 msDnNo = "";
@@ -358,7 +358,7 @@ namespace CALLAVIO.Forms.PDA {
             this.cboLine.Name = "cboLine";
             this.cboLine.Size = new System.Drawing.Size(125, 22);
             this.cboLine.TabIndex = 30;
-            this.cboLine.SelectedIndexChanged += new System.EventHandler(this.cboTruck_SelectedIndexChanged);
+            this.cboLine.SelectedIndexChanged += new System.EventHandler(this.cboLine_SelectedIndexChanged);
             // 
             // label3
             // 

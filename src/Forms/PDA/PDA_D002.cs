@@ -103,7 +103,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void cboTruck_SelectedIndexChanged(object sender, EventArgs e)
+        private void cboCust_SelectedIndexChanged(object sender, EventArgs e)
         {
             try
             {
@@ -319,109 +319,109 @@ namespace CALLAVIO.Forms.PDA
 
         private void InitializeComponent()
         {
-            this.btnClose = new global::System.Windows.Forms.Button();
-            this.btnSave = new global::System.Windows.Forms.Button();
-            this.lblInfo = new global::System.Windows.Forms.Label();
-            this.ucBcdList = new global::CALLAVIO.UserControls.ucBcdList();
-            this.cboCust = new global::System.Windows.Forms.ComboBox();
-            this.label3 = new global::System.Windows.Forms.Label();
-            this.btnSearch = new global::System.Windows.Forms.Button();
-            this.chkRSave = new global::System.Windows.Forms.CheckBox();
-            this.cboWhs = new global::System.Windows.Forms.ComboBox();
+            this.btnClose = new System.Windows.Forms.Button();
+            this.btnSave = new System.Windows.Forms.Button();
+            this.lblInfo = new System.Windows.Forms.Label();
+            this.ucBcdList = new CALLAVIO.UserControls.ucBcdList();
+            this.cboCust = new System.Windows.Forms.ComboBox();
+            this.label3 = new System.Windows.Forms.Label();
+            this.btnSearch = new System.Windows.Forms.Button();
+            this.chkRSave = new System.Windows.Forms.CheckBox();
+            this.cboWhs = new System.Windows.Forms.ComboBox();
             this.SuspendLayout();
             // 
             // btnClose
             // 
-            this.btnClose.BackColor = global::System.Drawing.SystemColors.MenuText;
-            this.btnClose.ForeColor = global::System.Drawing.Color.White;
-            this.btnClose.Location = new global::System.Drawing.Point(164, 243);
+            this.btnClose.BackColor = System.Drawing.SystemColors.MenuText;
+            this.btnClose.ForeColor = System.Drawing.Color.White;
+            this.btnClose.Location = new System.Drawing.Point(164, 243);
             this.btnClose.Name = "btnClose";
-            this.btnClose.Size = new global::System.Drawing.Size(73, 22);
+            this.btnClose.Size = new System.Drawing.Size(73, 22);
             this.btnClose.TabIndex = 17;
             this.btnClose.Tag = "CLOSE";
             this.btnClose.Text = "CLOSE";
-            this.btnClose.Click += new global::System.EventHandler(this.btnClose_Click);
+            this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
             // 
             // btnSave
             // 
-            this.btnSave.BackColor = global::System.Drawing.SystemColors.MenuText;
-            this.btnSave.ForeColor = global::System.Drawing.Color.White;
-            this.btnSave.Location = new global::System.Drawing.Point(84, 243);
+            this.btnSave.BackColor = System.Drawing.SystemColors.MenuText;
+            this.btnSave.ForeColor = System.Drawing.Color.White;
+            this.btnSave.Location = new System.Drawing.Point(84, 243);
             this.btnSave.Name = "btnSave";
-            this.btnSave.Size = new global::System.Drawing.Size(73, 22);
+            this.btnSave.Size = new System.Drawing.Size(73, 22);
             this.btnSave.TabIndex = 16;
             this.btnSave.Tag = "SAVE";
             this.btnSave.Text = "SAVE";
-            this.btnSave.Click += new global::System.EventHandler(this.btnSave_Click);
+            this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
             // 
             // lblInfo
             // 
-            this.lblInfo.BackColor = global::System.Drawing.Color.FromArgb(255, 255, 192);
-            this.lblInfo.Location = new global::System.Drawing.Point(3, 73);
+            this.lblInfo.BackColor = System.Drawing.Color.FromArgb(255, 255, 192);
+            this.lblInfo.Location = new System.Drawing.Point(3, 73);
             this.lblInfo.Name = "lblInfo";
-            this.lblInfo.Size = new global::System.Drawing.Size(234, 43);
+            this.lblInfo.Size = new System.Drawing.Size(234, 43);
             this.lblInfo.Tag = "";
             this.lblInfo.Text = "123\r\n123";
             // 
             // ucBcdList
             // 
-            this.ucBcdList.Location = new global::System.Drawing.Point(3, 116);
+            this.ucBcdList.Location = new System.Drawing.Point(3, 116);
             this.ucBcdList.Name = "ucBcdList";
-            this.ucBcdList.Size = new global::System.Drawing.Size(234, 149);
+            this.ucBcdList.Size = new System.Drawing.Size(234, 149);
             this.ucBcdList.TabIndex = 28;
             // 
             // cboCust
             // 
-            this.cboCust.Location = new global::System.Drawing.Point(3, 24);
+            this.cboCust.Location = new System.Drawing.Point(3, 24);
             this.cboCust.Name = "cboCust";
-            this.cboCust.Size = new global::System.Drawing.Size(234, 22);
+            this.cboCust.Size = new System.Drawing.Size(234, 22);
             this.cboCust.TabIndex = 30;
-            this.cboCust.SelectedIndexChanged += new global::System.EventHandler(this.cboTruck_SelectedIndexChanged);
+            this.cboCust.SelectedIndexChanged += new System.EventHandler(this.cboCust_SelectedIndexChanged);
             // 
             // label3
             // 
-            this.label3.Location = new global::System.Drawing.Point(3, 4);
+            this.label3.Location = new System.Drawing.Point(3, 4);
             this.label3.Name = "label3";
-            this.label3.Size = new global::System.Drawing.Size(60, 20);
+            this.label3.Size = new System.Drawing.Size(60, 20);
             this.label3.Tag = "WHS_CD";
             this.label3.Text = "CUST_CD";
             // 
             // btnSearch
             // 
-            this.btnSearch.BackColor = global::System.Drawing.SystemColors.MenuText;
-            this.btnSearch.ForeColor = global::System.Drawing.Color.White;
-            this.btnSearch.Location = new global::System.Drawing.Point(164, 1);
+            this.btnSearch.BackColor = System.Drawing.SystemColors.MenuText;
+            this.btnSearch.ForeColor = System.Drawing.Color.White;
+            this.btnSearch.Location = new System.Drawing.Point(164, 1);
             this.btnSearch.Name = "btnSearch";
-            this.btnSearch.Size = new global::System.Drawing.Size(73, 22);
+            this.btnSearch.Size = new System.Drawing.Size(73, 22);
             this.btnSearch.TabIndex = 32;
             this.btnSearch.Tag = "INIT";
             this.btnSearch.Text = "INIT";
-            this.btnSearch.Click += new global::System.EventHandler(this.btnSearch_Click);
+            this.btnSearch.Click += new System.EventHandler(this.btnSearch_Click);
             // 
             // chkRSave
             // 
             this.chkRSave.Checked = true;
-            this.chkRSave.CheckState = global::System.Windows.Forms.CheckState.Checked;
-            this.chkRSave.Location = new global::System.Drawing.Point(116, 121);
+            this.chkRSave.CheckState = System.Windows.Forms.CheckState.Checked;
+            this.chkRSave.Location = new System.Drawing.Point(116, 121);
             this.chkRSave.Name = "chkRSave";
-            this.chkRSave.Size = new global::System.Drawing.Size(121, 20);
+            this.chkRSave.Size = new System.Drawing.Size(121, 20);
             this.chkRSave.TabIndex = 36;
             this.chkRSave.Text = "REAL TIME SAVE";
-            this.chkRSave.CheckStateChanged += new global::System.EventHandler(this.chkRSave_CheckStateChanged_1);
+            this.chkRSave.CheckStateChanged += new System.EventHandler(this.chkRSave_CheckStateChanged_1);
             // 
             // cboWhs
             // 
-            this.cboWhs.Location = new global::System.Drawing.Point(3, 48);
+            this.cboWhs.Location = new System.Drawing.Point(3, 48);
             this.cboWhs.Name = "cboWhs";
-            this.cboWhs.Size = new global::System.Drawing.Size(234, 22);
+            this.cboWhs.Size = new System.Drawing.Size(234, 22);
             this.cboWhs.TabIndex = 39;
             // 
             // PDA_D002
             // 
-            this.AutoScaleDimensions = new global::System.Drawing.SizeF(96f, 96f);
-            this.AutoScaleMode = global::System.Windows.Forms.AutoScaleMode.Dpi;
+            this.AutoScaleDimensions = new System.Drawing.SizeF(96f, 96f);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
             this.AutoScroll = true;
-            this.ClientSize = new global::System.Drawing.Size(240, 268);
+            this.ClientSize = new System.Drawing.Size(240, 268);
             this.Controls.Add(this.cboWhs);
             this.Controls.Add(this.btnSearch);
             this.Controls.Add(this.cboCust);
@@ -433,8 +433,8 @@ namespace CALLAVIO.Forms.PDA
             this.Controls.Add(this.chkRSave);
             this.Name = "PDA_D002";
             this.Text = "Form1";
-            this.Load += new global::System.EventHandler(this.PDA_D002_Load);
-            this.Closing += new global::System.ComponentModel.CancelEventHandler(this.PDA_D002_Closing);
+            this.Load += new System.EventHandler(this.PDA_D002_Load);
+            this.Closing += new System.ComponentModel.CancelEventHandler(this.PDA_D002_Closing);
             this.ResumeLayout(false);
         }
 

@@ -111,7 +111,7 @@ namespace CALLAVIO.Forms.PDA
 
 		#region Combobox User Event
 
-		private void cboTruck_SelectedIndexChanged(object sender, System.EventArgs e)
+		private void cboWhs_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			try
 			{
@@ -517,7 +517,7 @@ namespace CALLAVIO.Forms.PDA
 			this.cboWhs.Name = "cboWhs";
 			this.cboWhs.Size = new System.Drawing.Size(102, 22);
 			this.cboWhs.TabIndex = 30;
-			this.cboWhs.SelectedIndexChanged += new System.EventHandler(this.cboTruck_SelectedIndexChanged);
+			this.cboWhs.SelectedIndexChanged += new System.EventHandler(this.cboWhs_SelectedIndexChanged);
 			// 
 			// label3
 			// 

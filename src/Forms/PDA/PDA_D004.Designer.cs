@@ -96,7 +96,7 @@ namespace CALLAVIO.Forms.PDA
             this.btnINIT.TabIndex = 31;
             this.btnINIT.Tag = "INIT";
             this.btnINIT.Text = "INIT";
-            this.btnINIT.Click += new System.EventHandler(this.button1_Click);
+            this.btnINIT.Click += new System.EventHandler(this.btnINIT_Click);
             // 
             // label4
             // 
@@ -134,7 +134,7 @@ namespace CALLAVIO.Forms.PDA
             this.btnSave.TabIndex = 41;
             this.btnSave.Tag = "SAVE";
             this.btnSave.Text = "SAVE";
-            this.btnSave.Click += new System.EventHandler(this.button1_Click_1);
+            this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
             // 
             // PDA_D004
             // 

@@ -225,7 +225,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnINIT_Click(object sender, EventArgs e)
         {
             lblInfo.Text = "";
             txtPlt.Text = "";
@@ -233,7 +233,7 @@ namespace CALLAVIO.Forms.PDA
             mSAlcCd = "";
         }
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void btnSave_Click(object sender, EventArgs e)
         {
             try
             {
@@ -269,7 +269,7 @@ namespace CALLAVIO.Forms.PDA
                     if (tReturn.ReturnInt == 0)
                     {
                         ShowMessage(Enum_Alert.Alert_Success, "DBMSG_SUCCESS");
-                        button1_Click(null, null);
+                        btnINIT_Click(null, null);
                     }
                     else
                     {

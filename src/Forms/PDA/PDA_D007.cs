@@ -239,14 +239,14 @@ namespace CALLAVIO.Forms.PDA
 
         #endregion
         #region [ TEST ]
-        private void button1_Click(object sender, EventArgs e)
+        private void btnINIT_Click(object sender, EventArgs e)
         {
             lblInfo.Text = "";
             txtPlt.Text = "";
             mSAlcCd = "";
         }
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void btnSave_Click(object sender, EventArgs e)
         {
             try
             {
@@ -265,7 +265,7 @@ namespace CALLAVIO.Forms.PDA
                     if (rds.ReturnInt == 0)
                     {
                         ShowMessage(0, "DBMSG_SUCCESS");
-                        button1_Click(null, null);
+                        btnINIT_Click(null, null);
                     }
                     else
                     {
@@ -373,7 +373,7 @@ namespace CALLAVIO.Forms.PDA
             this.btnINIT.TabIndex = 31;
             this.btnINIT.Tag = "INIT";
             this.btnINIT.Text = "INIT";
-            this.btnINIT.Click += new System.EventHandler(this.button1_Click);
+            this.btnINIT.Click += new System.EventHandler(this.btnINIT_Click);
             // 
             // btnSave
             // 
@@ -385,7 +385,7 @@ namespace CALLAVIO.Forms.PDA
             this.btnSave.TabIndex = 41;
             this.btnSave.Tag = "폐기";
             this.btnSave.Text = "폐기";
-            this.btnSave.Click += new System.EventHandler(this.button1_Click_1);
+            this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
             // 
             // PDA_D007
             // 

@@ -72,7 +72,7 @@ namespace CALLAVIO.Forms.PDA
             this.cboOutDept.Name = "cboOutDept";
             this.cboOutDept.Size = new System.Drawing.Size(102, 22);
             this.cboOutDept.TabIndex = 30;
-            this.cboOutDept.SelectedIndexChanged += new System.EventHandler(this.cboTruck_SelectedIndexChanged);
+            this.cboOutDept.SelectedIndexChanged += new System.EventHandler(this.cboOutDept_SelectedIndexChanged);
             // 
             // label3
             // 

@@ -83,7 +83,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void cboTruck_SelectedIndexChanged(object sender, EventArgs e)
+        private void cboOutDept_SelectedIndexChanged(object sender, EventArgs e)
         {
             try
             {

@@ -275,7 +275,7 @@ namespace CALLAVIO.Forms.PDA
                         if (cdb.ReturnInt == 0)
                         {
                             ShowMessage(MsgCode.SUCCESS_MESSAGE, "DBMSG_SUCCESS");
-                            button1_Click(null, null);
+                            btnINIT_Click(null, null);
                         }
                         else { ShowMessage(MsgCode.WARNING_MESSAGE, cdb.ReturnString); return; }
                     }
@@ -299,7 +299,7 @@ namespace CALLAVIO.Forms.PDA
             { lbOKNG.BackColor = Color.White; lbOKNG.Text = ""; }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnINIT_Click(object sender, EventArgs e)
         {
             SetOKNG(OKNG.NONE);
             lblInfo.Text = ""; txtPlt.Text = ""; txtALC.Text = "";
@@ -335,7 +335,7 @@ namespace CALLAVIO.Forms.PDA
         {
         }
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void button1_Click(object sender, EventArgs e)
         {
             ScanEvent("SC8997775D3530     00010    0DB9");
         }
@@ -418,7 +418,7 @@ namespace CALLAVIO.Forms.PDA
             this.btnINIT.TabIndex = 31;
             this.btnINIT.Tag = "INIT";
             this.btnINIT.Text = "INIT";
-            this.btnINIT.Click += new System.EventHandler(this.button1_Click);
+            this.btnINIT.Click += new System.EventHandler(this.btnINIT_Click);
             // 
             // lbOKNG
             // 
@@ -468,7 +468,7 @@ namespace CALLAVIO.Forms.PDA
             this.button1.Tag = "PLT";
             this.button1.Text = "PLT";
             this.button1.Visible = false;
-            this.button1.Click += new System.EventHandler(this.button1_Click_1);
+            this.button1.Click += new System.EventHandler(this.button1_Click);
             // 
             // button2
             // 

@@ -99,7 +99,7 @@ namespace CALLAVIO.Forms.PDA
             this.cboCust.Name = "cboCust";
             this.cboCust.Size = new System.Drawing.Size(234, 22);
             this.cboCust.TabIndex = 30;
-            this.cboCust.SelectedIndexChanged += new System.EventHandler(this.cboTruck_SelectedIndexChanged);
+            this.cboCust.SelectedIndexChanged += new System.EventHandler(this.cboCust_SelectedIndexChanged);
             // 
             // label3
             // 
@@ -237,7 +237,7 @@ namespace CALLAVIO.Forms.PDA
             }
         }
 
-        private void cboTruck_SelectedIndexChanged(object sender, EventArgs e)
+        private void cboCust_SelectedIndexChanged(object sender, EventArgs e)
         {
             try
             {
