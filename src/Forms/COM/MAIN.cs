@@ -1004,7 +1004,7 @@ namespace CALLAVIO.Forms.COM
                 }
                 if (Environment.GetEnvironmentVariable("LMS_PDA_SERVER") != null) lsServer = "http://" + Environment.GetEnvironmentVariable("LMS_PDA_SERVER") + ":7056/PDA_SETUP/";
 
-                lsLocalVer = ((System.Windows.Forms.Label)lblVersion).Text;
+                lsLocalVer = lblVersion.Text;
                 lsSvrXml = "\\PDA_Version.xml";
                 lsRunExePath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().GetName().CodeBase).LocalPath), "UPDATE.exe");
 
